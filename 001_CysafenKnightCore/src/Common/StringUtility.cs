@@ -47,7 +47,7 @@ namespace Cysafen.Knight.Core.Common
         public static string GetAppRoot()
         {
             string _AppRoot = global::System.Reflection.Assembly.GetExecutingAssembly().CodeBase;
-            _AppRoot = _AppRoot.Substring(8, _AppRoot.Length - 8);
+            _AppRoot = _AppRoot.Substring(Path.DirectorySeparatorChar == '\\' ? 8 : 7);//file:///C:/... 或 file:///usr/...
             string[] _ArrPath = _AppRoot.Split('/');
             string _ReturnPath = "";
             for (int i = 0; i < _ArrPath.Length - 1; i++)

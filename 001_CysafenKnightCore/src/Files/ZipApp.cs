@@ -10,7 +10,7 @@ namespace Cysafen.Knight.Core.Files
 
         public static bool Zip(string FileToZip, string ZipedFile, string Password)
         {
-            if ((File.GetAttributes(FileToZip) & FileAttributes.Directory) > 0)//判断是否为文件夹
+            if (Directory.Exists(FileToZip))//判断是否为文件夹
             {
                 if (!Directory.Exists(FileToZip))
                 {

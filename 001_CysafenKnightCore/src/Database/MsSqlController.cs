@@ -1,0 +1,39 @@
+using System;
+using System.Data.SqlClient;
+
+namespace Cysafen.Knight.Core.Database
+{
+    /// <summary>
+    /// MsSQL数据库操作(本机默认实例,Windows身份验证)
+    /// </summary>
+    public class MsSqlController : DataBaseController
+    {
+        private const string ConnectionString = "Data Source=(local);Initial Catalog=master;Integrated Security=SSPI;Connect Timeout=5";
+
+        private static string QuoteName(string name)
+        {
+            return "[" + name.Replace("]", "]]") + "]";
+        }
+
+        public override bool DataBaseBak(string dbName, string file, bool flag)
+        {
+            try
+            {
+                string sql = "backup database " + QuoteName(dbName) + " to disk=@file" + (flag ? " with differential" : " with init");
+                using (SqlConnection conn = new SqlConnection(ConnectionString))
+                using (SqlCommand cmd = new SqlCommand(sql, conn))
+                {
+                    cmd.Parameters.AddWithValue("@file", file);
+                    cmd.CommandTimeout = 0;
+                    conn.Open();
+                    cmd.ExecuteNonQuery();
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+    }
+}

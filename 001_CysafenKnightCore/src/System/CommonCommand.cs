@@ -1,0 +1,18 @@
+namespace Cysafen.Knight.Core.System
+{
+    /// <summary>
+    /// 常用命令
+    /// </summary>
+    public class CommonCommand
+    {
+        public static bool StopService(string serviceName)
+        {
+            return Command.RunCommand(string.Format("sc stop \"{0}\"", serviceName)).Contains("STOPPED");
+        }
+
+        public static bool DeleteService(string serviceName)
+        {
+            return Command.RunCommand(string.Format("sc delete \"{0}\"", serviceName)).Contains("SUCCESS");
+        }
+    }
+}
