@@ -30,7 +30,7 @@ namespace Cysafen.Knight.InnerService.SoapHandler
                     if (item is UserHeader)
                     {
                         var uheader = (UserHeader)item;
-                        if (uheader.UserName == "KnightWebServiceUserName" && uheader.Password == "PASSWORD_PLACEHOLDER")
+                        if (uheader.UserName == "KnightWebServiceUserName" && uheader.Password == "SERVICE_PASSWORD_PLACEHOLDER")
                         {
                             result = true;
 

@@ -1,0 +1,1 @@
+<%@ Application Inherits="Cysafen.Knight.InnerService.Global" Language="C#" %>
