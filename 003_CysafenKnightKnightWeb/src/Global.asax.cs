@@ -26,9 +26,16 @@ namespace Cysafen.Knight.KnightWeb
         /// </summary>
         static string _Path = AppDomain.CurrentDomain.BaseDirectory;
 
+        /// <summary>
+        /// 每分钟执行ThreadTimer的计时器
+        /// </summary>
+        private static Timer _timer;
+
         protected void Application_Start(object sender, EventArgs e)
         {
-
+            _timer = new Timer(60000);
+            _timer.Elapsed += new ElapsedEventHandler(time_Elapsed);
+            _timer.Start();
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Data.SqlClient;
 
 namespace Cysafen.Knight.Core.Database
@@ -13,6 +14,22 @@ namespace Cysafen.Knight.Core.Database
         private static string QuoteName(string name)
         {
             return "[" + name.Replace("]", "]]") + "]";
+        }
+
+        /// <summary>
+        /// 在指定数据库上执行查询
+        /// </summary>
+        public DataTable GetDataTable(string database, string sql)
+        {
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(ConnectionString);
+            builder.InitialCatalog = database;
+            using (SqlConnection conn = new SqlConnection(builder.ConnectionString))
+            using (SqlDataAdapter adapter = new SqlDataAdapter(sql, conn))
+            {
+                DataTable table = new DataTable();
+                adapter.Fill(table);
+                return table;
+            }
         }
 
         public override bool DataBaseBak(string dbName, string file, bool flag)

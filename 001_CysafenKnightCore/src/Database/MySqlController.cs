@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
@@ -40,6 +41,26 @@ namespace Cysafen.Knight.Core.Database
             if (string.IsNullOrEmpty(exe))
                 return string.Empty;
             return Path.GetDirectoryName(exe.Replace('\\', Path.DirectorySeparatorChar));
+        }
+
+        /// <summary>
+        /// 能使用该数据库的用户
+        /// </summary>
+        public ArrayList GetDbUser(string database)
+        {
+            ArrayList users = new ArrayList();
+            using (MySqlConnection conn = new MySqlConnection(GetConnectionString().ConnectionString))
+            using (MySqlCommand cmd = new MySqlCommand("select distinct User from mysql.db where @db like Db union select User from mysql.user where Select_priv='Y'", conn))
+            {
+                cmd.Parameters.AddWithValue("@db", database);
+                conn.Open();
+                using (MySqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                        users.Add(reader.GetString(0));
+                }
+            }
+            return users;
         }
 
         public override bool DataBaseBak(string dbName, string file, bool flag)

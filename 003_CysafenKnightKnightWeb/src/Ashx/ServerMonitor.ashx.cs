@@ -22,31 +22,31 @@ namespace Cysafen.Knight.KnightWeb.Ashx
 			switch(monitor.Trim())
 			{
 				case "cpu":
-					html=Cysafen.Knight.KnightWeb.InnerService.InnerSvrCls.Instance.CpuUsage();
+					html=Cysafen.Knight.KnightWeb.InnerSvrCls.Instance.CpuUsage();
 					break;
 				case "memory":
-					html=Cysafen.Knight.KnightWeb.InnerService.InnerSvrCls.Instance.PhyMemoryRecord();
+					html=Cysafen.Knight.KnightWeb.InnerSvrCls.Instance.PhyMemoryRecord();
 					break;
 				
 				case "diskread":
-					html=Cysafen.Knight.KnightWeb.InnerService.InnerSvrCls.Instance.DiskReadRecord();
+					html=Cysafen.Knight.KnightWeb.InnerSvrCls.Instance.DiskReadRecord();
 					
 					break;
 				case "diskwrite":
-					html=Cysafen.Knight.KnightWeb.InnerService.InnerSvrCls.Instance.DiskWriteRecord();
+					html=Cysafen.Knight.KnightWeb.InnerSvrCls.Instance.DiskWriteRecord();
 					
 					break;
 				case "netsend":
-					html=Cysafen.Knight.KnightWeb.InnerService.InnerSvrCls.Instance.NetSentRecord();
+					html=Cysafen.Knight.KnightWeb.InnerSvrCls.Instance.NetSentRecord();
 					
 					break;
 				case "netrecv":
-					html=Cysafen.Knight.KnightWeb.InnerService.InnerSvrCls.Instance.NetRecvRecord();
+					html=Cysafen.Knight.KnightWeb.InnerSvrCls.Instance.NetRecvRecord();
 					
 					break;
 
 				case "virtualmemory":
-					html=Cysafen.Knight.KnightWeb.InnerService.InnerSvrCls.Instance.VirtualMemoryRecord();
+					html=Cysafen.Knight.KnightWeb.InnerSvrCls.Instance.VirtualMemoryRecord();
 					
 					break;
 			}

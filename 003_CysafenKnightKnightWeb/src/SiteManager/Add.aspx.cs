@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Cysafen.Knight.KnightWeb.KnightServer;
-using Model;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Web.Services.Protocols;

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="DiskChart.ashx.cs" Class="Cysafen.Knight.KnightWeb.Ashx.DiskChart" %>

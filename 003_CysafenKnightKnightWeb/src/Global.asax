@@ -1,0 +1,1 @@
+<%@ Application Inherits="Cysafen.Knight.KnightWeb.Global" Language="C#" %>

@@ -1,0 +1,7 @@
+namespace Cysafen.Knight.KnightWeb
+{
+    public partial class Index
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}
