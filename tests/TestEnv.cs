@@ -14,6 +14,22 @@ namespace Cysafen.Knight.Tests
     public static class TestEnv
     {
         public const string MySqlConnection = "server=127.0.0.1;port=3306;user id=root;password=root";
+        public const string ShutdownLog = "/var/run/knight-sc/shutdown.log";
+
+        /// <summary>
+        /// The store that the started service uses (RootPath of the KnightService key).
+        /// </summary>
+        private static readonly string LiveStore = SqlHelper.StorePath;
+
+        public static void UseLiveStore()
+        {
+            SqlHelper.StorePath = LiveStore;
+        }
+
+        public static int ShutdownRequests()
+        {
+            return File.Exists(ShutdownLog) ? File.ReadAllLines(ShutdownLog).Length : 0;
+        }
 
         public static string NewDir()
         {
