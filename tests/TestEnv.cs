@@ -13,7 +13,7 @@ namespace Cysafen.Knight.Tests
     /// </summary>
     public static class TestEnv
     {
-        public const string MySqlConnection = "server=127.0.0.1;port=3306;user id=root;password=root";
+        public const string MySqlConnection = "server=127.0.0.1;port=3306;user id=root;password=root;Allow User Variables=true";
         public const string ShutdownLog = "/var/run/knight-sc/shutdown.log";
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Cysafen.Knight.Tests.Panel
 
         public string Get(string path)
         {
-            return Send(path, null);
+            return Send(path, null, null);
         }
 
         public string Post(string path, IDictionary<string, string> fields)
@@ -30,7 +30,7 @@ namespace Cysafen.Knight.Tests.Panel
             var data = new StringBuilder();
             foreach (var field in fields)
                 data.Append(HttpUtility.UrlEncode(field.Key)).Append('=').Append(HttpUtility.UrlEncode(field.Value)).Append('&');
-            return Send(path, data.ToString());
+            return Send(path, Encoding.UTF8.GetBytes(data.ToString()), "application/x-www-form-urlencoded");
         }
 
         /// <summary>
@@ -45,11 +45,42 @@ namespace Cysafen.Knight.Tests.Panel
                 string name = Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value;
                 form[HttpUtility.HtmlDecode(name)] = HttpUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
             }
-            form[button] = Regex.Match(Body, "name=\"" + button + "\" value=\"([^\"]*)\"").Groups[1].Value;
+            if (button != null)
+                form[button] = Regex.Match(Body, "name=\"" + button + "\" value=\"([^\"]*)\"").Groups[1].Value;
             if (fields != null)
                 foreach (var field in fields)
                     form[field.Key] = field.Value;
             return Post(path, form);
+        }
+
+        /// <summary>
+        /// Opens the page, then posts it back as a click on the link button whose text is given.
+        /// </summary>
+        public string PostBackLink(string path, string linkText)
+        {
+            Get(path);
+            Match link = Regex.Match(Body, "__doPostBack\\((?:'|&#39;)([^'&]*)(?:'|&#39;)[^>]*>" + Regex.Escape(linkText) + "<");
+            var form = new Dictionary<string, string> { { "__EVENTTARGET", link.Groups[1].Value }, { "__EVENTARGUMENT", "" } };
+            foreach (Match m in Regex.Matches(Body, "<input[^>]*type=\"hidden\"[^>]*>"))
+                form[Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value] = HttpUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+            form["__EVENTTARGET"] = link.Groups[1].Value;
+            return Post(path, form);
+        }
+
+        /// <summary>
+        /// Posts a file as the multipart field given.
+        /// </summary>
+        public string Upload(string path, string field, string file)
+        {
+            string boundary = "----knight" + System.Guid.NewGuid().ToString("N");
+            var data = new MemoryStream();
+            byte[] head = Encoding.UTF8.GetBytes("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + field + "\"; filename=\"" + Path.GetFileName(file) + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+            data.Write(head, 0, head.Length);
+            byte[] content = File.ReadAllBytes(file);
+            data.Write(content, 0, content.Length);
+            byte[] tail = Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
+            data.Write(tail, 0, tail.Length);
+            return Send(path, data.ToArray(), "multipart/form-data; boundary=" + boundary);
         }
 
         public string Login(string user, string pwd, string mac = "")
@@ -57,7 +88,7 @@ namespace Cysafen.Knight.Tests.Panel
             return Post("Ashx/login.ashx", new Dictionary<string, string> { { "act", "login" }, { "loginId", user }, { "password", pwd }, { "mac", mac } });
         }
 
-        private string Send(string path, string data)
+        private string Send(string path, byte[] data, string contentType)
         {
             var request = (HttpWebRequest)WebRequest.Create(Root + path);
             request.CookieContainer = _cookies;
@@ -66,10 +97,9 @@ namespace Cysafen.Knight.Tests.Panel
             if (data != null)
             {
                 request.Method = "POST";
-                request.ContentType = "application/x-www-form-urlencoded";
-                byte[] bytes = Encoding.UTF8.GetBytes(data);
+                request.ContentType = contentType;
                 using (Stream stream = request.GetRequestStream())
-                    stream.Write(bytes, 0, bytes.Length);
+                    stream.Write(data, 0, data.Length);
             }
             HttpWebResponse response;
             try

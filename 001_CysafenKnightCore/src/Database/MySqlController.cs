@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using Cysafen.Knight.Core.Common;
 using Cysafen.Knight.Core.System;
 using MySqlConnector;
@@ -14,7 +15,7 @@ namespace Cysafen.Knight.Core.Database
     /// </summary>
     public class MySqlController : DataBaseController
     {
-        private const string ServiceName = "MySQL";
+        protected override string ServiceName { get { return "MySQL"; } }
 
         /// <summary>
         /// 取得保存的MySQL连接
@@ -29,18 +30,190 @@ namespace Cysafen.Knight.Core.Database
             builder.UserID = Convert.ToString(table.Rows[0]["username"]);
             builder.Password = Convert.ToString(table.Rows[0]["password"]);
             builder.Port = Convert.ToUInt32(table.Rows[0]["port"]);
+            builder.AllowUserVariables = true;
             return builder;
         }
 
+        private MySqlConnection Open()
+        {
+            MySqlConnection conn = new MySqlConnection(GetConnectionString().ConnectionString);
+            conn.Open();
+            return conn;
+        }
+
         /// <summary>
-        /// MySQL的程序目录(由服务取得)
+        /// 执行SQL,参数依次为@p0,@p1...
+        /// </summary>
+        private object Execute(string sql, bool scalar, params object[] values)
+        {
+            using (MySqlConnection conn = Open())
+            using (MySqlCommand cmd = new MySqlCommand(sql, conn))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                return scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
+            }
+        }
+
+        private static string QuoteName(string name)
+        {
+            return "`" + name.Replace("`", "``") + "`";
+        }
+
+        /// <summary>
+        /// MySQL的程序路径(由服务取得)
+        /// </summary>
+        private string GetExePath()
+        {
+            return new Register(RegisterType.LocalMachine).GetExecPath2(ServiceName);
+        }
+
+        /// <summary>
+        /// MySQL的程序目录
         /// </summary>
         private string GetBinPath()
         {
-            string exe = new Register(RegisterType.LocalMachine).GetExecPath2(ServiceName);
+            string exe = GetExePath();
             if (string.IsNullOrEmpty(exe))
                 return string.Empty;
             return Path.GetDirectoryName(exe.Replace('\\', Path.DirectorySeparatorChar));
+        }
+
+        /// <summary>
+        /// 运行MySQL目录中的程序,返回是否成功
+        /// </summary>
+        private bool RunTool(string tool, string arguments, string input)
+        {
+            Process process = new Process();
+            process.StartInfo.FileName = Path.Combine(GetBinPath(), tool);
+            process.StartInfo.Arguments = arguments;
+            process.StartInfo.UseShellExecute = false;
+            process.StartInfo.CreateNoWindow = true;
+            process.StartInfo.RedirectStandardInput = true;
+            process.StartInfo.RedirectStandardError = true;
+            process.Start();
+            if (input != null)
+                process.StandardInput.Write(input);
+            process.StandardInput.Close();
+            process.StandardError.ReadToEnd();
+            process.WaitForExit();
+            return process.ExitCode == 0;
+        }
+
+        private string ConnectionArguments(MySqlConnectionStringBuilder builder)
+        {
+            return string.Format("--host=\"{0}\" --port={1} --user=\"{2}\" --password=\"{3}\"", builder.Server, builder.Port, builder.UserID, builder.Password);
+        }
+
+        /// <summary>
+        /// 是否保存了可用的连接(服务未启动时无法验证,只看是否保存)
+        /// </summary>
+        public bool ConfigureExist()
+        {
+            try
+            {
+                if (GetConnectionString() == null)
+                    return false;
+                if (!State())
+                    return true;
+                using (Open())
+                    return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 连接成功则保存连接
+        /// </summary>
+        public bool Config(string server, string userName, string pwd, int port, string name)
+        {
+            MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder();
+            builder.Server = server;
+            builder.UserID = userName;
+            builder.Password = pwd;
+            builder.Port = (uint)port;
+            try
+            {
+                using (MySqlConnection conn = new MySqlConnection(builder.ConnectionString))
+                    conn.Open();
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            SqlHelper.executeAccessSql("delete from mysqlconfig");
+            return SqlHelper.executeAccessSql("insert into mysqlconfig(server,username,password,port,name) values(@p0,@p1,@p2,@p3,@p4)", server, userName, pwd, port, name) > 0;
+        }
+
+        /// <summary>
+        /// MySQL的版本(由程序取得)
+        /// </summary>
+        public string Version()
+        {
+            Process process = new Process();
+            process.StartInfo.FileName = Path.Combine(GetBinPath(), "mysqld.exe");
+            process.StartInfo.Arguments = "--version";
+            process.StartInfo.UseShellExecute = false;
+            process.StartInfo.CreateNoWindow = true;
+            process.StartInfo.RedirectStandardOutput = true;
+            process.Start();
+            string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            Match match = Regex.Match(output, @"Ver\s+([0-9][^\s-]*)");
+            return match.Success ? match.Groups[1].Value : string.Empty;
+        }
+
+        /// <summary>
+        /// MySQL的安装目录
+        /// </summary>
+        public string InstallPath()
+        {
+            string exe = GetExePath();
+            int index = exe.LastIndexOf("\\bin\\", StringComparison.OrdinalIgnoreCase);
+            return index < 0 ? string.Empty : exe.Substring(0, index);
+        }
+
+        private string IniFile()
+        {
+            return InstallPath() + "\\my.ini";
+        }
+
+        /// <summary>
+        /// my.ini中的端口
+        /// </summary>
+        public int ListenPort()
+        {
+            Match match = Regex.Match(File.ReadAllText(IniFile()), @"^\s*port\s*=\s*(\d+)", RegexOptions.Multiline);
+            return match.Success ? int.Parse(match.Groups[1].Value) : 3306;
+        }
+
+        /// <summary>
+        /// 修改my.ini中的端口,重启服务后生效
+        /// </summary>
+        public bool ListenPortSetting(int port)
+        {
+            string ini = File.ReadAllText(IniFile());
+            File.WriteAllText(IniFile(), Regex.Replace(ini, @"^(\s*port\s*=\s*)\d+", "${1}" + port, RegexOptions.Multiline));
+            return true;
+        }
+
+        /// <summary>
+        /// 修改所保存连接的用户的密码
+        /// </summary>
+        public bool PwdReSet(string pwd)
+        {
+            try
+            {
+                Execute("set password = password(@p0)", false, pwd);
+                return SqlHelper.executeAccessSql("update mysqlconfig set password=@p0", pwd) > 0;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         /// <summary>
@@ -49,11 +222,10 @@ namespace Cysafen.Knight.Core.Database
         public ArrayList GetDbUser(string database)
         {
             ArrayList users = new ArrayList();
-            using (MySqlConnection conn = new MySqlConnection(GetConnectionString().ConnectionString))
+            using (MySqlConnection conn = Open())
             using (MySqlCommand cmd = new MySqlCommand("select distinct User from mysql.db where @db like Db union select User from mysql.user where Select_priv='Y'", conn))
             {
                 cmd.Parameters.AddWithValue("@db", database);
-                conn.Open();
                 using (MySqlDataReader reader = cmd.ExecuteReader())
                 {
                     while (reader.Read())
@@ -63,33 +235,119 @@ namespace Cysafen.Knight.Core.Database
             return users;
         }
 
+        public override DataSet Databases()
+        {
+            DataSet ds = new DataSet();
+            using (MySqlConnection conn = Open())
+            using (MySqlDataAdapter adapter = new MySqlDataAdapter("select SCHEMA_NAME as `database` from information_schema.SCHEMATA order by SCHEMA_NAME", conn))
+            {
+                adapter.Fill(ds);
+            }
+            return ds;
+        }
+
+        public override string DataBasePath()
+        {
+            return Convert.ToString(Execute("select @@datadir", true));
+        }
+
+        public override bool DataBaseCrt(string dbName, int dbSize, string path, int logSize)
+        {
+            return ExecNonQuery("create database " + QuoteName(dbName));
+        }
+
+        public override bool DataBaseAttach(string dbName, string path)
+        {
+            try
+            {
+                string dir = Path.Combine(DataBasePath(), dbName);
+                Execute("create database if not exists " + QuoteName(dbName), false);
+                foreach (string file in Directory.GetFiles(path))
+                {
+                    File.Copy(file, Path.Combine(dir, Path.GetFileName(file)), true);
+                }
+                Execute("flush tables", false);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public override bool DataBaseRecover(string dbName, string file)
+        {
+            try
+            {
+                return RunTool("mysql.exe", ConnectionArguments(GetConnectionString()) + " \"" + dbName + "\"", File.ReadAllText(file));
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public override bool ExecNonQuery(string sql)
+        {
+            try
+            {
+                Execute(sql, false);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public override bool DataBaseZip(string dbName)
+        {
+            try
+            {
+                DataTable tables = new DataTable();
+                using (MySqlConnection conn = Open())
+                using (MySqlCommand cmd = new MySqlCommand("select TABLE_NAME from information_schema.TABLES where TABLE_SCHEMA=@p0", conn))
+                {
+                    cmd.Parameters.AddWithValue("@p0", dbName);
+                    tables.Load(cmd.ExecuteReader());
+                }
+                foreach (DataRow row in tables.Rows)
+                    Execute("optimize table " + QuoteName(dbName) + "." + QuoteName(row[0].ToString()), false);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public override bool DataBaseExists(string dbName)
+        {
+            return Convert.ToInt32(Execute("select count(*) from information_schema.SCHEMATA where SCHEMA_NAME=@p0", true, dbName)) > 0;
+        }
+
+        public override bool DataBaseUserCrt(string userName, string pwd, string dbName)
+        {
+            try
+            {
+                Execute("create user @p0 identified by @p1", false, userName, pwd);
+                Execute("grant all privileges on " + QuoteName(dbName) + ".* to @p0", false, userName);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
         public override bool DataBaseBak(string dbName, string file, bool flag)
         {
             try
             {
                 MySqlConnectionStringBuilder builder = GetConnectionString();
-                if (builder == null)
+                if (builder == null || !DataBaseExists(dbName))
                     return false;
-                using (MySqlConnection conn = new MySqlConnection(builder.ConnectionString))
-                using (MySqlCommand cmd = new MySqlCommand("select count(*) from information_schema.SCHEMATA where SCHEMA_NAME=@name", conn))
-                {
-                    cmd.Parameters.AddWithValue("@name", dbName);
-                    conn.Open();
-                    if (Convert.ToInt32(cmd.ExecuteScalar()) == 0)
-                        return false;
-                }
-
-                Process process = new Process();
-                process.StartInfo.FileName = Path.Combine(GetBinPath(), "mysqldump.exe");
-                process.StartInfo.Arguments = string.Format("--host=\"{0}\" --port={1} --user=\"{2}\" --password=\"{3}\" --result-file=\"{4}\" --databases \"{5}\"",
-                    builder.Server, builder.Port, builder.UserID, builder.Password, file, dbName);
-                process.StartInfo.UseShellExecute = false;
-                process.StartInfo.CreateNoWindow = true;
-                process.StartInfo.RedirectStandardError = true;
-                process.Start();
-                process.StandardError.ReadToEnd();
-                process.WaitForExit();
-                if (process.ExitCode != 0 || !File.Exists(file))
+                if (!RunTool("mysqldump.exe", string.Format("{0} --result-file=\"{1}\" --databases \"{2}\"", ConnectionArguments(builder), file, dbName), null) || !File.Exists(file))
                 {
                     if (File.Exists(file))
                         File.Delete(file);

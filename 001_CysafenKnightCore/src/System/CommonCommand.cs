@@ -5,6 +5,11 @@ namespace Cysafen.Knight.Core.System
     /// </summary>
     public class CommonCommand
     {
+        public static bool StartService(string serviceName)
+        {
+            return Command.RunCommand(string.Format("sc start \"{0}\"", serviceName)).Contains("RUNNING");
+        }
+
         public static bool StopService(string serviceName)
         {
             return Command.RunCommand(string.Format("sc stop \"{0}\"", serviceName)).Contains("STOPPED");

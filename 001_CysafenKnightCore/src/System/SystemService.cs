@@ -9,5 +9,10 @@ namespace Cysafen.Knight.Core.System
         {
             return Command.RunCommand(string.Format("sc query \"{0}\"", serviceName)).Contains("SERVICE_NAME");
         }
+
+        public static bool IsRunning(string serviceName)
+        {
+            return Command.RunCommand(string.Format("sc query \"{0}\"", serviceName)).Contains("RUNNING");
+        }
     }
 }

@@ -130,7 +130,7 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
                 return;
             }
 
-            if (InnerSvrCls.Instance.DataBaseAttach(DatabaseType.MsSQL, savePath, databasename))
+            if (InnerSvrCls.Instance.DataBaseAttach(DatabaseType.MsSQL, databasename, savePath))
             {
                 lblAdditionalMsg.ForeColor = System.Drawing.Color.Green;
                 lblAdditionalMsg.Text = "附加数据库成功";
