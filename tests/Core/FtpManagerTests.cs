@@ -1,4 +1,3 @@
-using System.IO;
 using Cysafen.Knight.Core.System;
 using Cysafen.Knight.Core.WebComponent;
 using Xunit;
@@ -8,29 +7,28 @@ namespace Cysafen.Knight.Tests.Core
     public class FtpManagerTests
     {
         [Fact]
-        public void InstallRegistersTheServiceThatExistGetPathAndGetVersionFind()
+        public void FindsUninstallsAndInstallsServU()
         {
             FtpManager ftp = FtpManager.Instance;
-            Assert.False(SystemService.ExistService("Serv-U"), "a Serv-U service is already registered");
-            Assert.False(ftp.Exist());
-            Assert.Equal("", ftp.GetPath());
-
-            string dir = TestEnv.NewDir();
-            File.Copy(typeof(FtpManager).Assembly.Location, dir + "/ServUDaemon.exe");
-            string winDir = TestEnv.ToWindows(dir);
+            Assert.True(ftp.Exist(), "stubs/setup registers the Serv-U stand-in");
+            string dir = ftp.GetPath();
+            Assert.EndsWith(@"\stubs\Serv-U", dir);
+            Assert.Equal("6.4.0", ftp.GetVersion());
             try
             {
-                Assert.True(ftp.Install(winDir));
-                Assert.True(ftp.Exist());
-                Assert.Equal(winDir, ftp.GetPath());
-                Assert.Equal("1.0.0", ftp.GetVersion());
-                Assert.Contains(winDir + "\\ServUDaemon.exe", Command.RunCommand("sc qc Serv-U"));
+                Assert.True(ftp.Uninstall());
+                Assert.False(ftp.Exist());
+                Assert.Equal("", ftp.GetPath());
+                Assert.Equal("", ftp.GetVersion());
             }
             finally
             {
-                Assert.True(ftp.Uninstall());
+                Assert.True(ftp.Install(dir));
             }
-            Assert.False(ftp.Exist());
+            Assert.True(ftp.Exist());
+            Assert.Equal(dir, ftp.GetPath());
+            Assert.True(SystemService.IsRunning("Serv-U"));
+            Assert.Contains(dir + @"\ServUDaemon.exe", Command.RunCommand("sc qc Serv-U"));
         }
     }
 }

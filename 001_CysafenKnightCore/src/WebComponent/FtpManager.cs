@@ -3,6 +3,9 @@ using Cysafen.Knight.Core.System;
 using Cysafen.Knight.Core.Files;
 
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Cysafen.Knight.Core.WebComponent
 {
@@ -65,6 +68,33 @@ namespace Cysafen.Knight.Core.WebComponent
         {
             CommonCommand.StopService(ServiceName);
             return CommonCommand.DeleteService(ServiceName);
+        }
+
+        /// <summary>
+        /// 在ServUDaemon.ini中添加用户,主目录为dir,配额为size MB
+        /// </summary>
+        public bool AddUser(string userName, string pwd, int size, string dir)
+        {
+            if (!Exist())
+                return false;
+            string ini = File.ReadAllText(_iniFilePath);
+            string section = string.Format("[USER={0}|1]", userName);
+            if (ini.Contains(section) || !ini.Contains("[Domain1]"))
+                return false;
+            //Serv-U的密码:两个字母加上MD5(两个字母+密码)
+            Random random = new Random();
+            string salt = string.Empty + (char)('a' + random.Next(26)) + (char)('a' + random.Next(26));
+            string hash;
+            using (MD5 md5 = MD5.Create())
+                hash = BitConverter.ToString(md5.ComputeHash(Encoding.ASCII.GetBytes(salt + pwd))).Replace("-", "");
+            int count = Regex.Matches(ini, @"^User\d+=", RegexOptions.Multiline).Count;
+            ini = ini.Replace("[Domain1]", string.Format("[Domain1]\r\nUser{0}={1}|1|0", count + 1, userName));
+            ini = ini.TrimEnd() + string.Format("\r\n\r\n{0}\r\nPassword={1}{2}\r\nHomeDir={3}\r\nRelPaths=1\r\nTimeOut=600\r\nAccess1={3}|RWAMLCDP\r\nQuotaEnable=1\r\nQuotaMax={4}\r\n",
+                section, salt, hash, dir, (long)size * 1048576);
+            File.WriteAllText(_iniFilePath, ini);
+            if (!Directory.Exists(dir))
+                Directory.CreateDirectory(dir);
+            return true;
         }
 
         public string GetPath()

@@ -602,6 +602,14 @@ namespace Cysafen.Knight.KnightWeb.KnightServer {
                         info});
             return ((bool)(results[0]));
         }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/SiteList")]
+        [System.Web.Services.Protocols.SoapHeaderAttribute("UserHeaderValue")]
+        public string[] SiteList(WebSvrType type) {
+            object[] results = this.Invoke("SiteList", new object[] {
+                        type});
+            return ((string[])(results[0]));
+        }
     }
     
     /// <remarks/>
