@@ -10,9 +10,6 @@ namespace Cysafen.Knight.Core.WebComponent
     /// </summary>
     public class ApacheManager : WebServerManager
     {
-        private const string ListenPattern = @"^\s*Listen\s+(\d+)";
-        private const string IndexPattern = @"^\s*DirectoryIndex\s+(.+?)\s*$";
-
         protected override string ServiceName { get { return "Apache2.2"; } }
 
         /// <summary>
@@ -24,7 +21,11 @@ namespace Cysafen.Knight.Core.WebComponent
             return string.IsNullOrEmpty(bin) ? bin : bin.Substring(0, bin.LastIndexOf('\\'));
         }
 
-        protected string ConfFile
+        protected override string ListenPattern { get { return @"^\s*Listen\s+(\d+)"; } }
+
+        protected override string IndexPattern { get { return @"^\s*DirectoryIndex\s+(.+?)\s*$"; } }
+
+        protected override string ConfFile
         {
             get { return GetPath() + "\\conf\\httpd.conf"; }
         }
@@ -32,26 +33,6 @@ namespace Cysafen.Knight.Core.WebComponent
         public override string GetVersion()
         {
             return Regex.Match(Run(GetExeDir() + "\\httpd.exe", "-v"), @"Apache/(\S+)").Groups[1].Value;
-        }
-
-        public override int GetPort()
-        {
-            return int.Parse(ReadConf(ConfFile, ListenPattern));
-        }
-
-        public override bool SetPort(int port)
-        {
-            return WriteConf(ConfFile, ListenPattern, port.ToString());
-        }
-
-        public override string GetDefDocument()
-        {
-            return ReadConf(ConfFile, IndexPattern);
-        }
-
-        public override bool SetDefDocument(string defDoc)
-        {
-            return WriteConf(ConfFile, IndexPattern, defDoc.Trim());
         }
 
         public override string GetPhpPath()
@@ -64,11 +45,6 @@ namespace Cysafen.Knight.Core.WebComponent
             return Exist() ? ReadConf(ConfFile, @"^\s*DocumentRoot\s+""?([^""\r\n]+)") : string.Empty;
         }
     
-        public override string[] GetSites()
-        {
-            return Exist() ? SiteNames(ConfFile) : new string[0];
-        }
-
         public override WebSiteInfo GetSite(string name)
         {
             Match block = SiteBlock(File.ReadAllText(ConfFile), name);

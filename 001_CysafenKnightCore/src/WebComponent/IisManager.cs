@@ -21,7 +21,7 @@ namespace Cysafen.Knight.Core.WebComponent
                 return key == null ? null : key.GetValue(name);
         }
 
-        protected string ConfigFile
+        protected override string ConfFile
         {
             get { return GetInetStp("InstallPath") + "\\config\\applicationHost.config"; }
         }
@@ -29,7 +29,7 @@ namespace Cysafen.Knight.Core.WebComponent
         protected XmlDocument LoadConfig()
         {
             XmlDocument doc = new XmlDocument();
-            doc.Load(ConfigFile);
+            doc.Load(ConfFile);
             return doc;
         }
 
@@ -54,7 +54,7 @@ namespace Cysafen.Knight.Core.WebComponent
             string[] parts = Binding(doc).Value.Split(':');
             parts[1] = port.ToString();
             Binding(doc).Value = string.Join(":", parts);
-            doc.Save(ConfigFile);
+            doc.Save(ConfFile);
             return true;
         }
 
@@ -78,7 +78,7 @@ namespace Cysafen.Knight.Core.WebComponent
                 add.SetAttribute("value", name);
                 files.AppendChild(add);
             }
-            doc.Save(ConfigFile);
+            doc.Save(ConfFile);
             return true;
         }
 
@@ -232,7 +232,7 @@ namespace Cysafen.Knight.Core.WebComponent
             files.AppendChild(doc.CreateElement("clear"));
             foreach (string file in (info.DefDoc ?? string.Empty).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 ((XmlElement)files.AppendChild(doc.CreateElement("add"))).SetAttribute("value", file);
-            doc.Save(ConfigFile);
+            doc.Save(ConfFile);
             return true;
         }
     }

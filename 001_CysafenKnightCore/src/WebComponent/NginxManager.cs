@@ -10,9 +10,6 @@ namespace Cysafen.Knight.Core.WebComponent
     /// </summary>
     public class NginxManager : WebServerManager
     {
-        private const string ListenPattern = @"^\s*listen\s+(\d+)";
-        private const string IndexPattern = @"^\s*index\s+([^;]+);";
-
         protected override string ServiceName { get { return "nginx"; } }
 
         public string GetPath()
@@ -20,7 +17,11 @@ namespace Cysafen.Knight.Core.WebComponent
             return GetExeDir();
         }
 
-        protected string ConfFile
+        protected override string ListenPattern { get { return @"^\s*listen\s+(\d+)"; } }
+
+        protected override string IndexPattern { get { return @"^\s*index\s+([^;]+);"; } }
+
+        protected override string ConfFile
         {
             get { return GetPath() + "\\conf\\nginx.conf"; }
         }
@@ -28,26 +29,6 @@ namespace Cysafen.Knight.Core.WebComponent
         public override string GetVersion()
         {
             return Regex.Match(Run(GetPath() + "\\nginx.exe", "-v"), @"nginx/(\S+)").Groups[1].Value;
-        }
-
-        public override int GetPort()
-        {
-            return int.Parse(ReadConf(ConfFile, ListenPattern));
-        }
-
-        public override bool SetPort(int port)
-        {
-            return WriteConf(ConfFile, ListenPattern, port.ToString());
-        }
-
-        public override string GetDefDocument()
-        {
-            return ReadConf(ConfFile, IndexPattern);
-        }
-
-        public override bool SetDefDocument(string defDoc)
-        {
-            return WriteConf(ConfFile, IndexPattern, defDoc.Trim());
         }
 
         public override string GetPhpPath()
@@ -60,11 +41,6 @@ namespace Cysafen.Knight.Core.WebComponent
             return Exist() ? Path.Combine(GetPath(), ReadConf(ConfFile, @"^\s*root\s+([^;]+);")) : string.Empty;
         }
     
-        public override string[] GetSites()
-        {
-            return Exist() ? SiteNames(ConfFile) : new string[0];
-        }
-
         public override WebSiteInfo GetSite(string name)
         {
             Match block = SiteBlock(File.ReadAllText(ConfFile), name);

@@ -80,16 +80,36 @@ namespace Cysafen.Knight.Core.WebComponent
 
         public abstract string GetVersion();
 
-        public abstract int GetPort();
+        #region 文本配置文件(Apache、Nginx):默认站点的端口和默认文档是第一个匹配的值
+        protected virtual string ConfFile { get { return null; } }
 
-        public abstract bool SetPort(int port);
+        protected virtual string ListenPattern { get { return null; } }
+
+        protected virtual string IndexPattern { get { return null; } }
+
+        public virtual int GetPort()
+        {
+            return int.Parse(ReadConf(ConfFile, ListenPattern));
+        }
+
+        public virtual bool SetPort(int port)
+        {
+            return WriteConf(ConfFile, ListenPattern, port.ToString());
+        }
 
         /// <summary>
         /// 默认文档,以空格分隔
         /// </summary>
-        public abstract string GetDefDocument();
+        public virtual string GetDefDocument()
+        {
+            return ReadConf(ConfFile, IndexPattern);
+        }
 
-        public abstract bool SetDefDocument(string defDoc);
+        public virtual bool SetDefDocument(string defDoc)
+        {
+            return WriteConf(ConfFile, IndexPattern, defDoc.Trim());
+        }
+        #endregion
 
         /// <summary>
         /// 服务器所用PHP的目录,没有则为空
@@ -102,7 +122,10 @@ namespace Cysafen.Knight.Core.WebComponent
         protected abstract string GetSiteRoot();
 
         #region 站点
-        public abstract string[] GetSites();
+        public virtual string[] GetSites()
+        {
+            return Exist() ? SiteNames(ConfFile) : new string[0];
+        }
 
         /// <summary>
         /// 站点信息,没有该站点则为null
