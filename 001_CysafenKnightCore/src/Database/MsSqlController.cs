@@ -28,13 +28,21 @@ namespace Cysafen.Knight.Core.Database
         }
 
         /// <summary>
+        /// 到指定数据库的连接
+        /// </summary>
+        private static SqlConnection Connection(string database)
+        {
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(ConnectionString);
+            builder.InitialCatalog = database;
+            return new SqlConnection(builder.ConnectionString);
+        }
+
+        /// <summary>
         /// 执行SQL,参数依次为@p0,@p1...
         /// </summary>
         private static object Execute(string database, string sql, bool scalar, params object[] values)
         {
-            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(ConnectionString);
-            builder.InitialCatalog = database;
-            using (SqlConnection conn = new SqlConnection(builder.ConnectionString))
+            using (SqlConnection conn = Connection(database))
             using (SqlCommand cmd = new SqlCommand(sql, conn))
             {
                 for (int i = 0; i < values.Length; i++)
@@ -63,9 +71,7 @@ namespace Cysafen.Knight.Core.Database
         /// </summary>
         public DataTable GetDataTable(string database, string sql)
         {
-            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(ConnectionString);
-            builder.InitialCatalog = database;
-            using (SqlConnection conn = new SqlConnection(builder.ConnectionString))
+            using (SqlConnection conn = Connection(database))
             using (SqlDataAdapter adapter = new SqlDataAdapter(sql, conn))
             {
                 DataTable table = new DataTable();

@@ -80,9 +80,9 @@ namespace Cysafen.Knight.Core.Database
         }
 
         /// <summary>
-        /// 运行MySQL目录中的程序,返回是否成功
+        /// 运行MySQL目录中的程序,返回是否成功;output为它的输出
         /// </summary>
-        private bool RunTool(string tool, string arguments, string input)
+        private bool RunTool(string tool, string arguments, string input, out string output)
         {
             Process process = new Process();
             process.StartInfo.FileName = Path.Combine(GetBinPath(), tool);
@@ -90,12 +90,15 @@ namespace Cysafen.Knight.Core.Database
             process.StartInfo.UseShellExecute = false;
             process.StartInfo.CreateNoWindow = true;
             process.StartInfo.RedirectStandardInput = true;
+            process.StartInfo.RedirectStandardOutput = true;
             process.StartInfo.RedirectStandardError = true;
             process.Start();
+            var error = process.StandardError.ReadToEndAsync();
             if (input != null)
                 process.StandardInput.Write(input);
             process.StandardInput.Close();
-            process.StandardError.ReadToEnd();
+            output = process.StandardOutput.ReadToEnd();
+            error.Wait();
             process.WaitForExit();
             return process.ExitCode == 0;
         }
@@ -153,15 +156,8 @@ namespace Cysafen.Knight.Core.Database
         /// </summary>
         public string Version()
         {
-            Process process = new Process();
-            process.StartInfo.FileName = Path.Combine(GetBinPath(), "mysqld.exe");
-            process.StartInfo.Arguments = "--version";
-            process.StartInfo.UseShellExecute = false;
-            process.StartInfo.CreateNoWindow = true;
-            process.StartInfo.RedirectStandardOutput = true;
-            process.Start();
-            string output = process.StandardOutput.ReadToEnd();
-            process.WaitForExit();
+            string output;
+            RunTool("mysqld.exe", "--version", null, out output);
             Match match = Regex.Match(output, @"Ver\s+([0-9][^\s-]*)");
             return match.Success ? match.Groups[1].Value : string.Empty;
         }
@@ -279,7 +275,8 @@ namespace Cysafen.Knight.Core.Database
         {
             try
             {
-                return RunTool("mysql.exe", ConnectionArguments(GetConnectionString()) + " \"" + dbName + "\"", File.ReadAllText(file));
+                string output;
+                return RunTool("mysql.exe", ConnectionArguments(GetConnectionString()) + " \"" + dbName + "\"", File.ReadAllText(file), out output);
             }
             catch (Exception)
             {
@@ -347,7 +344,8 @@ namespace Cysafen.Knight.Core.Database
                 MySqlConnectionStringBuilder builder = GetConnectionString();
                 if (builder == null || !DataBaseExists(dbName))
                     return false;
-                if (!RunTool("mysqldump.exe", string.Format("{0} --result-file=\"{1}\" --databases \"{2}\"", ConnectionArguments(builder), file, dbName), null) || !File.Exists(file))
+                string output;
+                if (!RunTool("mysqldump.exe", string.Format("{0} --result-file=\"{1}\" --databases \"{2}\"", ConnectionArguments(builder), file, dbName), null, out output) || !File.Exists(file))
                 {
                     if (File.Exists(file))
                         File.Delete(file);
