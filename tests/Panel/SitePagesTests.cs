@@ -79,6 +79,7 @@ namespace Cysafen.Knight.Tests.Panel
         public void AddingWithFtpAndMySqlMakesTheUserAndTheDatabase()
         {
             string db = "knight_site_" + id, dir = TestEnv.NewDir();
+            Assert.True(InnerSvrCls.Instance.MySqlConfig("127.0.0.1", "root", "root", 3306, "local"));
             TestEnv.MySql("drop user if exists " + db);
             var more = new Dictionary<string, string> {
                 { "hChkFtp", "true" }, { "txtFtpUserName", "ftp" + id }, { "txtFtpPassword", "secret" }, { "txtFtpSize", "50" },
