@@ -17,8 +17,6 @@ namespace Cysafen.Knight.Tests.Core
             TestEnv.NewStore();
             TestEnv.MySql("create database if not exists " + Db);
             TestEnv.MySql("create table if not exists " + Db + ".t(id int)");
-            if (DateTime.Now.Second >= 50)
-                Thread.Sleep((61 - DateTime.Now.Second) * 1000);
         }
 
         private static TimingBackupInfo Plan(int type, string execTime, int dbType = 0)
@@ -44,6 +42,9 @@ namespace Cysafen.Knight.Tests.Core
         [Fact]
         public void TimerRunsDuePlansIntoTheirFolderAndLeavesTheRest()
         {
+            // the plans are stored and the timer runs within one minute, even on a slow disk
+            if (DateTime.Now.Second >= 30)
+                Thread.Sleep((61 - DateTime.Now.Second) * 1000);
             DateTime now = DateTime.Now;
             var daily = Plan(0, now.ToString("HH:mm"));
             var weekly = Plan(1, now.ToString("yyyy-MM-dd"));
