@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
 using Cysafen.Knight.Core.Common;
@@ -84,23 +83,8 @@ namespace Cysafen.Knight.Core.Database
         /// </summary>
         private bool RunTool(string tool, string arguments, string input, out string output)
         {
-            Process process = new Process();
-            process.StartInfo.FileName = Path.Combine(GetBinPath(), tool);
-            process.StartInfo.Arguments = arguments;
-            process.StartInfo.UseShellExecute = false;
-            process.StartInfo.CreateNoWindow = true;
-            process.StartInfo.RedirectStandardInput = true;
-            process.StartInfo.RedirectStandardOutput = true;
-            process.StartInfo.RedirectStandardError = true;
-            process.Start();
-            var error = process.StandardError.ReadToEndAsync();
-            if (input != null)
-                process.StandardInput.Write(input);
-            process.StandardInput.Close();
-            output = process.StandardOutput.ReadToEnd();
-            error.Wait();
-            process.WaitForExit();
-            return process.ExitCode == 0;
+            string error;
+            return Command.Run(Path.Combine(GetBinPath(), tool), arguments, input, out output, out error);
         }
 
         private string ConnectionArguments(MySqlConnectionStringBuilder builder)

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
@@ -216,18 +215,9 @@ namespace Cysafen.Knight.Core.WebComponent
         /// </summary>
         protected static string Run(string exe, string arguments)
         {
-            Process process = new Process();
-            process.StartInfo.FileName = exe.Replace('\\', Path.DirectorySeparatorChar);
-            process.StartInfo.Arguments = arguments;
-            process.StartInfo.UseShellExecute = false;
-            process.StartInfo.CreateNoWindow = true;
-            process.StartInfo.RedirectStandardOutput = true;
-            process.StartInfo.RedirectStandardError = true;
-            process.Start();
-            var error = process.StandardError.ReadToEndAsync();
-            string output = process.StandardOutput.ReadToEnd();
-            process.WaitForExit();
-            return output + error.Result;
+            string output, error;
+            Command.Run(exe, arguments, null, out output, out error);
+            return output + error;
         }
         #endregion
 
