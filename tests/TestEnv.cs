@@ -53,10 +53,5 @@ namespace Cysafen.Knight.Tests
                 cmd.ExecuteNonQuery();
             }
         }
-
-        public static string ToWindows(string path)
-        {
-            return path.Replace('/', '\\');
-        }
     }
 }

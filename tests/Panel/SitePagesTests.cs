@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Web;
 using Cysafen.Knight.Core.Database;
 using Cysafen.Knight.KnightWeb;
 using Cysafen.Knight.KnightWeb.KnightServer;
@@ -33,7 +32,9 @@ namespace Cysafen.Knight.Tests.Panel
                     fields[field.Key] = field.Value;
             browser.PostBack("SiteManager/Add.aspx", "btnAdd", fields);
             Assert.Equal(302, browser.Status);
-            return HttpUtility.UrlDecode(browser.Location.Substring(browser.Location.IndexOf("msg=") + 4));
+            browser.Get(browser.Location.Substring(browser.Location.IndexOf("SiteManager/")));
+            Assert.Equal(200, browser.Status);
+            return browser.Body;
         }
 
         [Theory]
@@ -102,14 +103,17 @@ namespace Cysafen.Knight.Tests.Panel
         }
 
         [Fact]
-        public void FtpInfoAddsAUserForAnIisSiteAndDataBaseInfoAnswers()
+        public void FtpInfoAddsAUserForAnApacheSiteAndDataBaseInfoAnswers()
         {
-            string name = "knight-iis-" + id, dir = TestEnv.NewDir();
-            Assert.Contains("站点添加成功", AddSite("rbtnIIS", name, TestEnv.ToWindows(dir), "", 8184));
+            string name = "knight-apa-" + id, dir = TestEnv.NewDir();
+            Assert.Contains("站点添加成功", AddSite("rbtnApa", name, dir, name + ".test", 8181));
+            Assert.Contains(name, browser.Get("SiteManager/SiteList.aspx?type=Apache"));
             browser.PostBack("SiteManager/FTPinfo.aspx?operType=设置&sitename=" + name, "btnSet", new Dictionary<string, string> {
                 { "txtuser", "info" + id }, { "txtpwd", "secret" }, { "txtSize", "20" } });
             Assert.Contains("设置成功！", browser.Body);
-            Assert.Contains("[USER=info" + id + "|1]", File.ReadAllText(ServerBuildPagesTests.Stubs("Serv-U/ServUDaemon.ini")));
+            string ini = File.ReadAllText(ServerBuildPagesTests.Stubs("Serv-U/ServUDaemon.ini"));
+            Assert.Contains("[USER=info" + id + "|1]", ini);
+            Assert.Contains("HomeDir=" + dir, ini);
             browser.PostBack("SiteManager/FTPinfo.aspx?operType=设置&sitename=" + name, "btnSet", new Dictionary<string, string> {
                 { "txtuser", "info" + id }, { "txtpwd", "secret" }, { "txtSize", "20" } });
             Assert.Contains("设置失败！", browser.Body);

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="AddSiteResult.aspx.cs" Inherits="Cysafen.Knight.KnightWeb.SiteManager.AddSiteResult" %>
+<%@ Page Language="C#" AutoEventWireup="true" ValidateRequest="false" CodeBehind="AddSiteResult.aspx.cs" Inherits="Cysafen.Knight.KnightWeb.SiteManager.AddSiteResult" %>
 <!DOCTYPE html>
 <html>
 <head>

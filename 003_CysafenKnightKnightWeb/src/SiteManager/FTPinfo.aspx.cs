@@ -34,7 +34,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
 
         protected void btnSet_Click(object sender, EventArgs e)
         {
-            WebSiteInfo wsi = InnerSvrCls.Instance.SiteInfo(WebSvrType.IIS, sitename);
+            WebSiteInfo wsi = InnerSvrCls.Instance.SiteInfo((WebSvrType)Session["webtype"], sitename);
             this.liTip.Visible = true;
             if (InnerSvrCls.Instance.AddFTPUser(this.txtuser.Text.Trim(), this.txtpwd.Text.Trim(), Int32.Parse(this.txtSize.Text.Trim()), wsi.SiteDir)) 
             {
