@@ -110,25 +110,46 @@ namespace Cysafen.Knight.InnerService
 
         #region 监控
         [WebMethod, SoapHeader("UserHeaderValue")]
-        public string CpuUsage() { return SystemMonitor.Record("cpu"); }
+        public string CpuUsage()
+        {
+            return SystemMonitor.Record("cpu");
+        }
 
         [WebMethod, SoapHeader("UserHeaderValue")]
-        public string PhyMemoryRecord() { return SystemMonitor.Record("memory"); }
+        public string PhyMemoryRecord()
+        {
+            return SystemMonitor.Record("memory");
+        }
 
         [WebMethod, SoapHeader("UserHeaderValue")]
-        public string VirtualMemoryRecord() { return SystemMonitor.Record("virtual"); }
+        public string VirtualMemoryRecord()
+        {
+            return SystemMonitor.Record("virtual");
+        }
 
         [WebMethod, SoapHeader("UserHeaderValue")]
-        public string DiskReadRecord() { return SystemMonitor.Record("diskread"); }
+        public string DiskReadRecord()
+        {
+            return SystemMonitor.Record("diskread");
+        }
 
         [WebMethod, SoapHeader("UserHeaderValue")]
-        public string DiskWriteRecord() { return SystemMonitor.Record("diskwrite"); }
+        public string DiskWriteRecord()
+        {
+            return SystemMonitor.Record("diskwrite");
+        }
 
         [WebMethod, SoapHeader("UserHeaderValue")]
-        public string NetSentRecord() { return SystemMonitor.Record("netsent"); }
+        public string NetSentRecord()
+        {
+            return SystemMonitor.Record("netsent");
+        }
 
         [WebMethod, SoapHeader("UserHeaderValue")]
-        public string NetRecvRecord() { return SystemMonitor.Record("netrecv"); }
+        public string NetRecvRecord()
+        {
+            return SystemMonitor.Record("netrecv");
+        }
 
         /// <summary>
         /// 每个硬盘一行:名称,已用GB,总共GB

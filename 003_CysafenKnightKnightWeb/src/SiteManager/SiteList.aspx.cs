@@ -16,10 +16,14 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
             foreach (WebSvrType svr in Enum.GetValues(typeof(WebSvrType)))
             {
                 if (!InnerSvrCls.Instance.WebSvrExist(svr))
+                {
                     continue;
+                }
                 servers.AppendFormat("<a href=\"SiteList.aspx?type={0}\">{0}</a> ", svr);
                 if (type == null || string.Equals(Request.QueryString["type"], svr.ToString(), StringComparison.OrdinalIgnoreCase))
+                {
                     type = svr;
+                }
             }
             litServers.Text = servers.ToString();
             if (type == null)
