@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.Xml;
 using System.IO;
@@ -131,7 +132,7 @@ namespace Cysafen.Knight.Core
             xdoc.Load(filepath);
             XmlNode root = xdoc.DocumentElement;
             XmlElement xe1;
-            foreach (XmlNode xn in root.ChildNodes)
+            foreach (XmlNode xn in root.ChildNodes.Cast<XmlNode>().ToList())
             {
                 xe1 = (XmlElement)xn;
                 if (xe1.GetAttribute("ISBN") == ElementName)
@@ -169,7 +170,7 @@ namespace Cysafen.Knight.Core
             xdoc.Load(filepath);
             XmlNode root = xdoc.DocumentElement;
             XmlElement xe1;
-            foreach (XmlNode xn in root.ChildNodes)
+            foreach (XmlNode xn in root.ChildNodes.Cast<XmlNode>().ToList())
             {
                 xe1 = (XmlElement)xn;
                 if (xe1.GetAttribute("genre") == ElementName)
@@ -230,7 +231,7 @@ namespace Cysafen.Knight.Core
         /// <summary>
         /// 查询以前的站点配置信息
         /// </summary>
-        public static void ReadSiteManger(string Time, string SiteName, string SiteUrl, string UISiteName)
+        public static void ReadSiteManger(ref string Time, ref string SiteName, ref string SiteUrl, string UISiteName)
         {
 
             XmlDocument xdoc = new XmlDocument();

@@ -92,6 +92,45 @@ namespace Cysafen.Knight.Tests.Core
         }
 
         [Fact]
+        public void TimerGoesOnAfterATickThatCannotReadAPlan()
+        {
+            var unreadable = Plan(0, "no time");
+            Assert.ThrowsAny<FormatException>(() => Backup.time_Elapsed(null, null));
+            new KnightConfig().UpdateBackupState(Stored(unreadable).Id);
+
+            if (DateTime.Now.Second >= 50)
+                Thread.Sleep((61 - DateTime.Now.Second) * 1000);
+            var daily = Plan(0, DateTime.Now.ToString("HH:mm"));
+            Backup.time_Elapsed(null, null);
+            Assert.Single(WaitForFiles(daily.Command));
+        }
+
+        [Fact]
+        public void BackupTimeRunsWeeklyAndMonthlyPlansFromTheirStartDate()
+        {
+            var monthly = Plan(3, "");
+            var weekly = Plan(1, "");
+            DateTime today = DateTime.Today;
+
+            // three days after the start: neither is due
+            new Backup().BackupTime("", today.AddDays(-3).ToString("yyyy-MM-dd"));
+            Thread.Sleep(2000);
+            Assert.Empty(Directory.GetFiles(weekly.Command));
+            Assert.Empty(Directory.GetFiles(monthly.Command));
+
+            // a week after the start: the weekly plan alone
+            new Backup().BackupTime("", today.AddDays(-7).ToString("yyyy-MM-dd"));
+            Assert.Single(WaitForFiles(weekly.Command));
+            Assert.Equal(1, Stored(weekly).IsBackUp);
+            Assert.Empty(Directory.GetFiles(monthly.Command));
+
+            // started on this day of the month in January last year: the monthly plan, with no weekly plan before it
+            new Backup().BackupTime("", new DateTime(today.Year - 1, 1, today.Day).ToString("yyyy-MM-dd"));
+            Assert.Single(WaitForFiles(monthly.Command));
+            Assert.Equal(1, Stored(monthly).IsBackUp);
+        }
+
+        [Fact]
         public void DataBaseBakFailsForAnUnknownDatabaseAndWithoutSqlServer()
         {
             string dir = TestEnv.NewDir();

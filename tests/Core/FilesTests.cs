@@ -45,6 +45,7 @@ namespace Cysafen.Knight.Tests.Core
             var manager = new XMlManager(file);
             manager.AddPlan("backup", "week", "1", "Monday", "once", "02:00", null, null, "2026-01-01", null, "backup.bat", "weekly");
             manager.AddPlan("clean", "day", "2", null, null, null, "01:00", "03:00", "2026-01-01", "2027-01-01", "clean.bat", "");
+            manager.AddPlan("backup", "month", "1", "15", "once", "03:00", null, null, "2026-01-01", null, "backup.bat", "monthly");
             var doc = new XmlDocument();
             doc.Load(file);
             Assert.Equal("Monday", doc.SelectSingleNode("/root/myplan[@genre='backup']/frequency/week/detail").InnerText);
@@ -53,6 +54,7 @@ namespace Cysafen.Knight.Tests.Core
 
             manager.deletePlanByGenre("backup");
             doc.Load(file);
+            Assert.Equal(1, doc.DocumentElement.ChildNodes.Count);
             Assert.Equal("clean", doc.SelectSingleNode("/root/myplan").Attributes["genre"].Value);
             manager.DeletePlan(doc.SelectSingleNode("/root/myplan").Attributes["ISBN"].Value);
             doc.Load(file);
@@ -61,7 +63,10 @@ namespace Cysafen.Knight.Tests.Core
             XMlManager.AddSiteManger("2026-12-18", "knight-site", "http://knight.test");
             Assert.Contains("SiteName=\"knight-site\" SiteUrl=\"http://knight.test\"", XMlManager.ReadSiteManager());
             Assert.True(File.Exists(XMlManager.SiteManagerPath));
-            XMlManager.ReadSiteManger(null, "knight-site", null, null);
+            string time = null, siteName = "knight-site", siteUrl = null;
+            XMlManager.ReadSiteManger(ref time, ref siteName, ref siteUrl, null);
+            Assert.Equal("2026-12-18", time);
+            Assert.Equal("http://knight.test", siteUrl);
         }
 
         [Fact]

@@ -67,6 +67,7 @@ namespace Cysafen.Knight.Core.Database
             string startYear = backupTime.Substring(0, 4);
             string startMonth = backupTime.Substring(5, 2);
             string startDay = backupTime.Substring(8, 2);
+            DateTime startDate = new DateTime(Int32.Parse(startYear), Int32.Parse(startMonth), Int32.Parse(startDay));
 
             bool flag=false;
             foreach (var item in list)
@@ -99,11 +100,9 @@ namespace Cysafen.Knight.Core.Database
                             break;
                         case 1://每周备份
                             {
-                                if (Int32.Parse(startDay) - Int32.Parse(nowDay) != 0)
-                                {
-                                    flag = true;
-                                }
-                                    if (nowYear == startYear && nowMoth == startMonth)
+                                //从开始日期起每7天备份一次
+                                flag = (nowDate.Date - startDate).Days % 7 == 0;
+                                    if (nowDate.Date >= startDate)
                                     {
                                         if (flag)
                                         {
@@ -128,7 +127,9 @@ namespace Cysafen.Knight.Core.Database
                             break;
                         case 3://每月
                         {
-                                if (nowYear == startYear && nowMoth == startMonth)
+                                //从开始日期起每月的同一天备份
+                                flag = nowDate.Day == startDate.Day;
+                                if (nowDate.Date >= startDate)
                                 {
                                     if (flag)
                                     {
@@ -168,56 +169,62 @@ namespace Cysafen.Knight.Core.Database
             if (Backup._IsBackup)
             {
                 Backup._IsBackup = false;
-                KnightConfig.KnightConfig kc = new KnightConfig.KnightConfig();
-                IList<KnightConfig.TimingBackupInfo> list = kc.GetBackUpList();
-
-                if (list == null || list.Count == 0)
+                try
                 {
-                    Backup._IsBackup = true;
-                    return;
-                }
+                    KnightConfig.KnightConfig kc = new KnightConfig.KnightConfig();
+                    IList<KnightConfig.TimingBackupInfo> list = kc.GetBackUpList();
 
-                DateTime nowDate = DateTime.Now;
-                foreach (var item in list)
-                {
-                    if (item.State == 0 && item.IsBackUp == 0)
+                    if (list == null || list.Count == 0)
                     {
-                        switch (item.BackUpType)
+                        Backup._IsBackup = true;
+                        return;
+                    }
+
+                    DateTime nowDate = DateTime.Now;
+                    foreach (var item in list)
+                    {
+                        if (item.State == 0 && item.IsBackUp == 0)
                         {
-                            case 0: //每天备份
-                                //注:执行时间为小时：分钟的，要在前面判断小时、分钟
-                                if (nowDate.Hour != Convert.ToDateTime(item.ExecTime).Hour) continue;
-                                if (nowDate.Minute != Convert.ToDateTime(item.ExecTime).Minute) continue;
-                                kc.UpdateBackupIsBakup(item.Id);
-                                ThreadPool.QueueUserWorkItem(new WaitCallback(BackupTiming), item);
-                                break;
-                            case 1: //每周备份
-                                if (nowDate.DayOfWeek != Convert.ToDateTime(item.ExecTime).DayOfWeek) continue;
-                                kc.UpdateBackupIsBakup(item.Id);
-                                ThreadPool.QueueUserWorkItem(new WaitCallback(BackupTiming), item);
-                                break;
-                            case 2: //一次性备份
-                                //注:执行时间为日期 年月日时:分:秒的，要在前面判断年月日
-                                DateTime _execTime = Convert.ToDateTime(item.ExecTime);
-                                if (nowDate.Year != _execTime.Year) continue;
-                                if (nowDate.Month != _execTime.Month) continue;
-                                if (nowDate.Day != _execTime.Day) continue;
-                                if (nowDate.Hour != _execTime.Hour) continue;
-                                if (nowDate.Minute != _execTime.Minute) continue;
-                                kc.UpdateBackupState(item.Id);
-                                ThreadPool.QueueUserWorkItem(new WaitCallback(BackupTiming), item);
-                                break;
-                            default:
-                                break;
+                            switch (item.BackUpType)
+                            {
+                                case 0: //每天备份
+                                    //注:执行时间为小时：分钟的，要在前面判断小时、分钟
+                                    if (nowDate.Hour != Convert.ToDateTime(item.ExecTime).Hour) continue;
+                                    if (nowDate.Minute != Convert.ToDateTime(item.ExecTime).Minute) continue;
+                                    kc.UpdateBackupIsBakup(item.Id);
+                                    ThreadPool.QueueUserWorkItem(new WaitCallback(BackupTiming), item);
+                                    break;
+                                case 1: //每周备份
+                                    if (nowDate.DayOfWeek != Convert.ToDateTime(item.ExecTime).DayOfWeek) continue;
+                                    kc.UpdateBackupIsBakup(item.Id);
+                                    ThreadPool.QueueUserWorkItem(new WaitCallback(BackupTiming), item);
+                                    break;
+                                case 2: //一次性备份
+                                    //注:执行时间为日期 年月日时:分:秒的，要在前面判断年月日
+                                    DateTime _execTime = Convert.ToDateTime(item.ExecTime);
+                                    if (nowDate.Year != _execTime.Year) continue;
+                                    if (nowDate.Month != _execTime.Month) continue;
+                                    if (nowDate.Day != _execTime.Day) continue;
+                                    if (nowDate.Hour != _execTime.Hour) continue;
+                                    if (nowDate.Minute != _execTime.Minute) continue;
+                                    kc.UpdateBackupState(item.Id);
+                                    ThreadPool.QueueUserWorkItem(new WaitCallback(BackupTiming), item);
+                                    break;
+                                default:
+                                    break;
+                            }
                         }
                     }
-                }
 
-                if (nowDate.Hour == 0 && nowDate.Minute == 0)
-                {
-                    kc.UpdateIsBakup();
+                    if (nowDate.Hour == 0 && nowDate.Minute == 0)
+                    {
+                        kc.UpdateIsBakup();
+                    }
                 }
-                Backup._IsBackup = true;
+                finally
+                {
+                    Backup._IsBackup = true;
+                }
             }
 
         }

@@ -17,11 +17,14 @@ namespace Cysafen.Knight.Core.Files
 
         public static FileOpt GetInstance(string file)
         {
-            if (fileInstances.ContainsKey(file))
-                return fileInstances[file];
-            FileOpt temp = new FileOpt(file);
-            fileInstances.Add(file, temp);
-            return temp;
+            lock (fileInstances)
+            {
+                if (fileInstances.ContainsKey(file))
+                    return fileInstances[file];
+                FileOpt temp = new FileOpt(file);
+                fileInstances.Add(file, temp);
+                return temp;
+            }
         }
 
         public string ReadAll()
@@ -29,9 +32,10 @@ namespace Cysafen.Knight.Core.Files
             string txt = string.Empty;
             lock (this)
             {
-                StreamReader sr = new StreamReader(this.FileName);
-                txt = sr.ReadToEnd();
-                sr.Close();
+                using (StreamReader sr = new StreamReader(this.FileName))
+                {
+                    txt = sr.ReadToEnd();
+                }
             }
             return txt;
         }
@@ -40,9 +44,10 @@ namespace Cysafen.Knight.Core.Files
         {
             lock (this)
             {
-                StreamWriter sw = new StreamWriter(this.FileName, false);
-                sw.Write(fileText);
-                sw.Close();
+                using (StreamWriter sw = new StreamWriter(this.FileName, false))
+                {
+                    sw.Write(fileText);
+                }
             }
         }
 
@@ -50,9 +55,10 @@ namespace Cysafen.Knight.Core.Files
         {
             lock (this)
             {
-                StreamWriter sw = new StreamWriter(target, false);
-                sw.Write(fileText);
-                sw.Close();
+                using (StreamWriter sw = new StreamWriter(target, false))
+                {
+                    sw.Write(fileText);
+                }
             }
         }
 
@@ -60,9 +66,10 @@ namespace Cysafen.Knight.Core.Files
         {
             lock (this)
             {
-                StreamWriter sw = new StreamWriter(this.FileName, isAppend);
-                sw.Write(fileText);
-                sw.Close();
+                using (StreamWriter sw = new StreamWriter(this.FileName, isAppend))
+                {
+                    sw.Write(fileText);
+                }
             }
         }
 

@@ -24,9 +24,11 @@ namespace Cysafen.Knight.Core.SoftInstall
         public EnvironmentSoftUtility() : base()
         {
             Assembly asssmebly = Assembly.GetExecutingAssembly();
-            Stream stream = asssmebly.GetManifestResourceStream("Cysafen.Knight.Core.Config.SourceData.xml");
             XmlDocument tmp = new XmlDocument();
-            tmp.Load(stream);
+            using (Stream stream = asssmebly.GetManifestResourceStream("Cysafen.Knight.Core.Config.SourceData.xml"))
+            {
+                tmp.Load(stream);
+            }
             XmlDoc = tmp;
 
         }
@@ -73,6 +75,8 @@ namespace Cysafen.Knight.Core.SoftInstall
 
         private string GetChildNodeInnertext(XmlNode node, string nodeName)
         {
+            if (node == null)
+                return string.Empty;
             foreach (XmlNode subNode in node.ChildNodes)
             {
                 if (subNode.Name == nodeName)
