@@ -143,20 +143,18 @@ namespace Cysafen.Knight.KnightWeb
                 }
                 if (File.Exists(_Path + "log-file.txt"))
                 {
-                    FileStream fs = new FileStream(_Path + "log-file.txt", FileMode.Open, FileAccess.Read);
-                    StreamReader sr = new StreamReader(fs, Encoding.Default);
-                    contents = sr.ReadToEnd();
-                    sr.Close();
-                    fs.Close();
-                    //清空文件内容
-                    File.WriteAllText(_Path + "log-file.txt", "", Encoding.Default);
+                    using (FileStream fs = new FileStream(_Path + "log-file.txt", FileMode.Open, FileAccess.Read))
+                    using (StreamReader sr = new StreamReader(fs, Encoding.Default))
+                    {
+                        contents = sr.ReadToEnd();
+                    }
                     contents = contents.Replace("\r\n", "<br />");
                 }
 
                 contents += "<br />操作系统:" + getOSVersion();
 
 
-                string postStr = string.Format("act=LogStatistics&mac={0}&text={1}", getMacAddr(), contents);
+                string postStr = string.Format("act=LogStatistics&mac={0}&text={1}", getMacAddr(), Uri.EscapeDataString(contents));
                 byte[] postData = Encoding.UTF8.GetBytes(postStr);
                 myRequest.ContentLength = postData.Length;
                 myRequest.ContentType = "application/x-www-form-urlencoded";
@@ -165,13 +163,16 @@ namespace Cysafen.Knight.KnightWeb
                 newStream.Write(postData, 0, postData.Length);
                 newStream.Close();
 
-                WebResponse myResponse = myRequest.GetResponse();
-                Stream ReceiveStream = myResponse.GetResponseStream();
-                StreamReader sReader = new StreamReader(ReceiveStream, Encoding.Default);
-                sReader.ReadToEnd();
-                sReader.Close();
-                ReceiveStream.Close();
-                myResponse.Close();
+                using (WebResponse myResponse = myRequest.GetResponse())
+                using (StreamReader sReader = new StreamReader(myResponse.GetResponseStream(), Encoding.Default))
+                {
+                    sReader.ReadToEnd();
+                }
+                //日志发送成功后清空文件内容
+                if (File.Exists(_Path + "log-file.txt"))
+                {
+                    File.WriteAllText(_Path + "log-file.txt", "", Encoding.Default);
+                }
                 return true;
             }
             catch
@@ -205,13 +206,11 @@ namespace Cysafen.Knight.KnightWeb
                 newStream.Write(postData, 0, postData.Length);
                 newStream.Close();
 
-                WebResponse myResponse = myRequest.GetResponse();
-                Stream ReceiveStream = myResponse.GetResponseStream();
-                StreamReader sReader = new StreamReader(ReceiveStream, Encoding.Default);
-                sReader.ReadToEnd();
-                sReader.Close();
-                ReceiveStream.Close();
-                myResponse.Close();
+                using (WebResponse myResponse = myRequest.GetResponse())
+                using (StreamReader sReader = new StreamReader(myResponse.GetResponseStream(), Encoding.Default))
+                {
+                    sReader.ReadToEnd();
+                }
                 return true;
             }
             catch
@@ -261,6 +260,16 @@ namespace Cysafen.Knight.KnightWeb
                 if (sysVersion.Minor == 1)
                 {
                     osVersion = "Windows Server 2008 R2 or Windows 7";
+                }
+
+                if (sysVersion.Minor == 2)
+                {
+                    osVersion = "Windows Server 2012 or Windows 8";
+                }
+
+                if (sysVersion.Minor == 3)
+                {
+                    osVersion = "Windows Server 2012 R2 or Windows 8.1";
                 }
             }
             else
