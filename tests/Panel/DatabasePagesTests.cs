@@ -83,6 +83,9 @@ namespace Cysafen.Knight.Tests.Panel
             Assert.Contains("Tips.aspx?tips=", browser.Location);
             browser.Get(browser.Location.Substring(browser.Location.IndexOf("DatabaseManager/")));
             Assert.Contains("<a href='MysqlConfig.aspx'>", browser.Body);
+            // other markup in a tip is shown as text
+            browser.Get("DatabaseManager/Tips.aspx?tips=" + Uri.EscapeDataString("<b>plain</b>"));
+            Assert.Contains("&lt;b&gt;plain&lt;/b&gt;", browser.Body);
 
             Configure("root");
             Assert.Contains("MySql链接成功", browser.Body);
@@ -110,6 +113,8 @@ namespace Cysafen.Knight.Tests.Panel
             Assert.True(DataBaseController.GetInstance(DatabaseType.MySQL).DataBaseExists(Db));
             browser.PostBack("DatabaseManager/MysqlCreate.aspx", "btnCreate", new Dictionary<string, string> { { "txtDBName", Db }, { "txtDBSize", "10" }, { "txtDBLogSize", "3" } });
             Assert.Contains("创建失败", browser.Body);
+            browser.PostBack("DatabaseManager/MysqlCreate.aspx", "btnCreate", new Dictionary<string, string> { { "txtDBName", Db + "_2" }, { "txtDBSize", "" }, { "txtDBLogSize", "3" } });
+            Assert.Contains("创建失败", browser.Body);
 
             // table files of a MyISAM table, uploaded and attached under another name
             TestEnv.MySql("create table " + Db + ".t(id int) engine=MyISAM");
@@ -118,7 +123,12 @@ namespace Cysafen.Knight.Tests.Panel
             TestEnv.MySql("drop database if exists knight_attached");
             string dataDir = DataBaseController.GetInstance(DatabaseType.MySQL).DataBasePath();
             foreach (string file in Directory.GetFiles(Path.Combine(dataDir, Db), "t.*"))
+            {
                 browser.Upload("DatabaseManager/Upload.aspx", "Filedata", file);
+                // an upload waits for the service and is never served
+                browser.Get("temp/" + Path.GetFileName(file));
+                Assert.NotEqual(200, browser.Status);
+            }
             browser.PostBack("DatabaseManager/MysqlCreate.aspx", "btnAdditional", new Dictionary<string, string> { { "txtAddtionalName", "" } });
             Assert.Contains("请填写数据库名", browser.Body);
             browser.PostBack("DatabaseManager/MysqlCreate.aspx", "btnAdditional", new Dictionary<string, string> { { "txtAddtionalName", "knight_attached" } });

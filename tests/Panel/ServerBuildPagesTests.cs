@@ -100,9 +100,8 @@ namespace Cysafen.Knight.Tests.Panel
 
                 browser.PostBack(page, "btnSet", new Dictionary<string, string> { { "txtPort", "52188" }, { "hiddenDefDoc", defDoc } });
                 Assert.Contains("端口被占用", browser.Body);
-                // Apache's page says so; Nginx's converts without a check and fails with an error page
                 browser.PostBack(page, "btnSet", new Dictionary<string, string> { { "txtPort", "80x" }, { "hiddenDefDoc", "x.html" } });
-                Assert.True(type == WebSvrType.Apache ? browser.Body.Contains("修改失败") : browser.Status == 500);
+                Assert.Contains("修改失败", browser.Body);
                 Assert.Equal(port, InnerSvrCls.Instance.WebSvrPort(type));
                 Assert.Equal(defDoc, InnerSvrCls.Instance.DefDocument(type));
 

@@ -63,6 +63,9 @@ namespace Cysafen.Knight.Tests.Panel
             Assert.Contains(">" + domain + "<", browser.Body);
 
             string page = "SiteManager/View.aspx?sitename=" + name + "&opertype=edit";
+            browser.PostBack(page, "btnSet", new Dictionary<string, string> { { "txtPort", "" }, { "txtMaxNum", "100" }, { "txtMaxWidth", "1024" } });
+            Assert.Equal(200, browser.Status);
+            Assert.Contains("设置失败!", browser.Body);
             browser.PostBack(page, "btnSet", new Dictionary<string, string> {
                 { "txtDomain", "www." + domain }, { "txtdefdoc", "home.html" }, { "txtPort", (port + 10).ToString() }, { "txtMaxNum", "100" }, { "txtMaxWidth", "1024" } });
             Assert.Equal(302, browser.Status);
@@ -100,6 +103,14 @@ namespace Cysafen.Knight.Tests.Panel
             more["txtFtpUserName"] = "ftq" + id;
             msg = AddSite("rbtnApa", "knight-ftp2-" + id, dir, "ftp2-" + id + ".test", 8181, more);
             Assert.Contains("数据库添加失败", msg);
+
+            // without a port the site fails and the FTP user is still made
+            more["txtFtpUserName"] = "ftr" + id;
+            more["hChkDb"] = "false";
+            more["txtSitePort"] = "";
+            msg = AddSite("rbtnApa", "knight-ftp3-" + id, dir, "ftp3-" + id + ".test", 8181, more);
+            Assert.Contains("站点添加失败", msg);
+            Assert.Contains("FTP添加成功", msg);
         }
 
         [Fact]
@@ -116,6 +127,9 @@ namespace Cysafen.Knight.Tests.Panel
             Assert.Contains("HomeDir=" + dir, ini);
             browser.PostBack("SiteManager/FTPinfo.aspx?operType=设置&sitename=" + name, "btnSet", new Dictionary<string, string> {
                 { "txtuser", "info" + id }, { "txtpwd", "secret" }, { "txtSize", "20" } });
+            Assert.Contains("设置失败！", browser.Body);
+            browser.PostBack("SiteManager/FTPinfo.aspx?operType=设置&sitename=" + name, "btnSet", new Dictionary<string, string> {
+                { "txtuser", "infp" + id }, { "txtpwd", "secret" }, { "txtSize", "" } });
             Assert.Contains("设置失败！", browser.Body);
 
             browser.PostBack("SiteManager/DataBaseInfo.aspx?operType=设置&sitename=" + name, "btnSet");

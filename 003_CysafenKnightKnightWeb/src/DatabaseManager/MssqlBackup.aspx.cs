@@ -160,8 +160,7 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
 
             try
             {
-                Directory.Delete(tempDir, true);
-                Directory.CreateDirectory(tempDir);
+                File.Delete(savePath);
             }
             catch { }
         }

@@ -48,10 +48,10 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
         protected void btnCreate_Click(object sender, EventArgs e)
         {
             string dbname = txtDBName.Text;
-            int dbsize = Convert.ToInt32(txtDBSize.Text);
-            int logsize = Convert.ToInt32(txtDBLogSize.Text);
+            int dbsize;
+            int logsize;
             string path = this.txtPath.Text;
-            if (InnerSvrCls.Instance.DataBaseCrt(DatabaseType.MsSQL, dbname, dbsize, path, logsize))
+            if (int.TryParse(txtDBSize.Text, out dbsize) && int.TryParse(txtDBLogSize.Text, out logsize) && InnerSvrCls.Instance.DataBaseCrt(DatabaseType.MsSQL, dbname, dbsize, path, logsize))
             {
                 lblCreateMsg.ForeColor = System.Drawing.Color.Green;
                 lblCreateMsg.Text = "创建数据库成功";
@@ -101,7 +101,7 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
                 Directory.CreateDirectory(savePath);
             }
             string fileDbName = Path.GetFileName(fileDb.FileName);
-            string databasename = fileDbName.Substring(0, fileDbName.LastIndexOf('.'));
+            string databasename = Path.GetFileNameWithoutExtension(fileDbName);
             string sErr = string.Empty;
             try
             {

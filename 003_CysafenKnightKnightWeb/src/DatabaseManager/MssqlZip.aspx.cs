@@ -63,7 +63,7 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
                 lblMsg.Text = "压缩成功";
                 
                 //修改数据库状态
-                InnerSvrCls.Instance.DatabaseStatus(KnightServer.DatabaseType.MySQL, true);
+                InnerSvrCls.Instance.DatabaseStatus(KnightServer.DatabaseType.MsSQL, true);
 
                 //写日志
                 ILog objLog = LogManager.GetLogger(typeof(MssqlZip));

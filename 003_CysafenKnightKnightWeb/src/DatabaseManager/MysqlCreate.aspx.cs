@@ -64,10 +64,10 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
         protected void btnCreate_Click(object sender, EventArgs e)
         {
             string txtdbname = txtDBName.Text;
-            int DBSize = Convert.ToInt32(txtDBSize.Text);
-            int DBLogSize = Convert.ToInt32(txtDBLogSize.Text);
+            int DBSize;
+            int DBLogSize;
             string path = txtPath.Text;
-            if (InnerSvrCls.Instance.DataBaseCrt(DatabaseType.MySQL, txtdbname, DBSize, path, DBLogSize))
+            if (int.TryParse(txtDBSize.Text, out DBSize) && int.TryParse(txtDBLogSize.Text, out DBLogSize) && InnerSvrCls.Instance.DataBaseCrt(DatabaseType.MySQL, txtdbname, DBSize, path, DBLogSize))
             {
                 lblCreateMsg.ForeColor = System.Drawing.Color.Green;
                 lblCreateMsg.Text = "创建数据库成功";

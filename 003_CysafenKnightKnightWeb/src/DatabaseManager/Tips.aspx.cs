@@ -8,7 +8,9 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
         {
             if(Request["tips"]!=null)
             {
-                ltTips.Text = Request["tips"];
+                //提示文字只保留链接数据库的链接,其余一律编码
+                string link = "<a href='MysqlConfig.aspx'>链接</a>";
+                ltTips.Text = Server.HtmlEncode(Request["tips"]).Replace(Server.HtmlEncode(link), link);
             }
             else
             {

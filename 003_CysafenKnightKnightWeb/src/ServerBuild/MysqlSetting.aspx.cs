@@ -67,7 +67,8 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
         private bool ResetPort()
         {
             //更改端口
-            if (InnerSvrCls.Instance.MySqlListenPortSetting(Int32.Parse(this.txtPort.Text.Trim())))
+            int port;
+            if (Int32.TryParse(this.txtPort.Text.Trim(), out port) && InnerSvrCls.Instance.MySqlListenPortSetting(port))
             {
                 return true;
             }

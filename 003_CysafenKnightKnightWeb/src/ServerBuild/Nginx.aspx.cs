@@ -157,8 +157,15 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
 
         protected void btnSet_Click(object sender, EventArgs e)
         {
+            //验证端口
+            int port;
+            if (!int.TryParse(txtPort.Text, out port))
+            {
+                Literal1.Visible = true;
+                Literal1.Text = "修改失败";
+                return;
+            }
             //检查端口是否被占用
-            int port = System.Convert.ToInt32(txtPort.Text);
             if (InnerSvrCls.Instance.IsUsedPort(port))
             {
                 Literal1.Visible = true;

@@ -74,6 +74,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
                 }
             }
             string[] getASp = InnerSvrCls.Instance.DotNetVer();
+            droASP.Items.Clear();
             for (int i = 0; i < getASp.Length; i++)
             {
                 droASP.Items.Add(getASp[i]);

@@ -152,11 +152,11 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
                 chkFtp.Checked = false;
             }
 
-            if (InnerSvrCls.Instance.MySQLExist())
+            if (!IsPostBack && InnerSvrCls.Instance.MySQLExist())
             {
                 drpDBType.Items.Add("MySql");
             }
-            if (InnerSvrCls.Instance.MsSQLExist())
+            if (!IsPostBack && InnerSvrCls.Instance.MsSQLExist())
             {
                 drpDBType.Items.Add("MSSql");
             }
@@ -208,7 +208,12 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
             _siteInfo.Domain = Hidden1.Value.Trim();
             _siteInfo.SiteDir = txtPath.Text.Trim();
             _siteInfo.DefDoc = "index.php index.html index.aspx index.htm";
-            _siteInfo.Port = Int32.Parse(txtSitePort.Text);
+            int port;
+            if (!Int32.TryParse(txtSitePort.Text, out port))
+            {
+                return false;
+            }
+            _siteInfo.Port = port;
             _siteInfo.SiteStatus = true;
 
 

@@ -36,7 +36,8 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
         {
             WebSiteInfo wsi = InnerSvrCls.Instance.SiteInfo((WebSvrType)Session["webtype"], sitename);
             this.liTip.Visible = true;
-            if (InnerSvrCls.Instance.AddFTPUser(this.txtuser.Text.Trim(), this.txtpwd.Text.Trim(), Int32.Parse(this.txtSize.Text.Trim()), wsi.SiteDir)) 
+            int size;
+            if (Int32.TryParse(this.txtSize.Text.Trim(), out size) && InnerSvrCls.Instance.AddFTPUser(this.txtuser.Text.Trim(), this.txtpwd.Text.Trim(), size, wsi.SiteDir)) 
             {
                 this.liTip.Text = Server.HtmlEncode(opertype) + "成功！";
             }

@@ -173,7 +173,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
 
             }
             //把新加入的域名加入
-            if (adddomain != "" && alldomain.Contains(adddomain) == false)
+            if (adddomain != "" && lbDomain.Items.FindByText(adddomain) == null)
             {
                 alldomain += " ";
                 alldomain += adddomain;
@@ -221,7 +221,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
 
             }
             //把新加入的默认文档加入
-            if (adddefdoc != "" && defdoc.Contains(adddefdoc) == false)
+            if (adddefdoc != "" && lbDefDoc.Items.FindByText(adddefdoc) == null)
             {
                 defdoc += " ";
                 defdoc += adddefdoc;
@@ -253,14 +253,21 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
         {
             string sitename = Request.QueryString["sitename"];//站点名称，不可更改
             WebSiteInfo site = InnerSvrCls.Instance.SiteInfo(siteType, sitename);
-            site.BandLimit = Convert.ToInt64(txtMaxWidth.Text.Trim());
-            site.ConnLimit = Convert.ToInt64(txtMaxNum.Text.Trim());
+            long bandLimit, connLimit;
+            int port;
+            if (!long.TryParse(txtMaxWidth.Text.Trim(), out bandLimit) || !long.TryParse(txtMaxNum.Text.Trim(), out connLimit) || !int.TryParse(txtPort.Text, out port))
+            {
+                litFaile.Visible = true;
+                return;
+            }
+            site.BandLimit = bandLimit;
+            site.ConnLimit = connLimit;
             site.DefDoc = GetDefDoc();
             site.Domain = GetDomain();
             site.IsSingleAppPool = cboIsSingleAppPool.Checked;
             site.Name = txtSiteName.Text.Trim();
             site.NetVer = drlASPver.SelectedValue;
-            site.Port = Convert.ToInt32(txtPort.Text);
+            site.Port = port;
             site.SiteDir = txtSitePath.Text;
             site.SiteLogDir = txtLogPath.Text;
             site.SiteStatus = true;
