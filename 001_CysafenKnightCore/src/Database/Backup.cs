@@ -60,9 +60,6 @@ namespace Cysafen.Knight.Core.Database
             KnightConfig.KnightConfig kc = new KnightConfig.KnightConfig();
             IList<KnightConfig.TimingBackupInfo> list = kc.GetBackUpList();
             DateTime nowDate = DateTime.Now; // 现在的日期
-            string nowYear = nowDate.Year.ToString();
-            string nowMoth = nowDate.Month.ToString("00");
-            string nowDay = nowDate.Day.ToString();
      
             string startYear = backupTime.Substring(0, 4);
             string startMonth = backupTime.Substring(5, 2);
@@ -176,7 +173,6 @@ namespace Cysafen.Knight.Core.Database
 
                     if (list == null || list.Count == 0)
                     {
-                        Backup._IsBackup = true;
                         return;
                     }
 
