@@ -10,15 +10,15 @@ using Cysafen.Knight.Core.Common;
 namespace Cysafen.Knight.Core
 
 {
-    public class XMlManager
+    public class XMLManager
     {
         private string filepath;
-        public XMlManager(string path)
+        public XMLManager(string path)
         {
             filepath = path;
         }
 
-        public void AddPlan(string name, string cycsot, string cycle, string detail, string daysot, string daytime, string starttime, string endtime, string start, string end, string command, string mark)
+        public void AddPlan(string name, string cycsort, string cycle, string detail, string daysort, string daytime, string starttime, string endtime, string start, string end, string command, string mark)
         {
             XmlDocument xdoc = new XmlDocument();
             if (!File.Exists(filepath))
@@ -38,10 +38,10 @@ namespace Cysafen.Knight.Core
             XmlElement frequency = xdoc.CreateElement("frequency");//频率
             xelenew.AppendChild(frequency);
 
-            if (cycsot == "day")
+            if (cycsort == "day")
             {
                 XmlElement cs1 = xdoc.CreateElement("cycsort");
-                cs1.InnerText = cycsot;
+                cs1.InnerText = cycsort;
                 frequency.AppendChild(cs1);
                 XmlElement day = xdoc.CreateElement("day");
                 frequency.AppendChild(day);
@@ -49,10 +49,10 @@ namespace Cysafen.Knight.Core
                 clt1.InnerText = cycle;
                 day.AppendChild(clt1);
             }
-            if (cycsot == "week")
+            if (cycsort == "week")
             {
                 XmlElement cs2 = xdoc.CreateElement("cycsort");
-                cs2.InnerText = cycsot;
+                cs2.InnerText = cycsort;
                 frequency.AppendChild(cs2);
                 XmlElement week = xdoc.CreateElement("week");
                 frequency.AppendChild(week);
@@ -63,10 +63,10 @@ namespace Cysafen.Knight.Core
                 det2.InnerText = detail;
                 week.AppendChild(det2);
             }
-            if (cycsot == "month")
+            if (cycsort == "month")
             {
                 XmlElement cs3 = xdoc.CreateElement("cycsort");
-                cs3.InnerText = cycsot;
+                cs3.InnerText = cycsort;
                 frequency.AppendChild(cs3);
                 XmlElement month = xdoc.CreateElement("month");
                 frequency.AppendChild(month);
@@ -80,10 +80,10 @@ namespace Cysafen.Knight.Core
 
             XmlElement daytime1 = xdoc.CreateElement("daytime");//时间
             xelenew.AppendChild(daytime1);
-            if (daysot != null)
+            if (daysort != null)
             {
                 XmlElement cs4 = xdoc.CreateElement("cycsort");
-                cs4.InnerText = daysot;
+                cs4.InnerText = daysort;
                 daytime1.AppendChild(cs4);
             }
             if (daytime != null)

@@ -42,7 +42,7 @@ namespace Cysafen.Knight.Tests.Core
         public void XmlManagerKeepsPlansAndSites()
         {
             string file = TestEnv.NewDir() + "/plans.xml";
-            var manager = new XMlManager(file);
+            var manager = new XMLManager(file);
             manager.AddPlan("backup", "week", "1", "Monday", "once", "02:00", null, null, "2026-01-01", null, "backup.bat", "weekly");
             manager.AddPlan("clean", "day", "2", null, null, null, "01:00", "03:00", "2026-01-01", "2027-01-01", "clean.bat", "");
             manager.AddPlan("backup", "month", "1", "15", "once", "03:00", null, null, "2026-01-01", null, "backup.bat", "monthly");
@@ -60,11 +60,11 @@ namespace Cysafen.Knight.Tests.Core
             doc.Load(file);
             Assert.Empty(doc.DocumentElement.ChildNodes);
 
-            XMlManager.AddSiteManger("2026-12-18", "knight-site", "http://knight.test");
-            Assert.Contains("SiteName=\"knight-site\" SiteUrl=\"http://knight.test\"", XMlManager.ReadSiteManager());
-            Assert.True(File.Exists(XMlManager.SiteManagerPath));
+            XMLManager.AddSiteManger("2026-12-18", "knight-site", "http://knight.test");
+            Assert.Contains("SiteName=\"knight-site\" SiteUrl=\"http://knight.test\"", XMLManager.ReadSiteManager());
+            Assert.True(File.Exists(XMLManager.SiteManagerPath));
             string time = null, siteName = "knight-site", siteUrl = null;
-            XMlManager.ReadSiteManger(ref time, ref siteName, ref siteUrl, null);
+            XMLManager.ReadSiteManger(ref time, ref siteName, ref siteUrl, null);
             Assert.Equal("2026-12-18", time);
             Assert.Equal("http://knight.test", siteUrl);
         }

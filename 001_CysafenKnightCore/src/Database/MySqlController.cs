@@ -64,7 +64,7 @@ namespace Cysafen.Knight.Core.Database
         /// </summary>
         private string GetExePath()
         {
-            return new Register(RegisterType.LocalMachine).GetExecPath2(ServiceName);
+            return new Register(RegisterType.LocalMachine).GetExecPath(ServiceName);
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace Cysafen.Knight.Core.SoftInstall
 {
     public class EnvironmentSoftUtility : ConfigurationBase
     {
-        #region Vairables
+        #region Variables
         #endregion
 
 
@@ -23,9 +23,9 @@ namespace Cysafen.Knight.Core.SoftInstall
         /// </summary>
         public EnvironmentSoftUtility() : base()
         {
-            Assembly asssmebly = Assembly.GetExecutingAssembly();
+            Assembly assembly = Assembly.GetExecutingAssembly();
             XmlDocument tmp = new XmlDocument();
-            using (Stream stream = asssmebly.GetManifestResourceStream("Cysafen.Knight.Core.Config.SourceData.xml"))
+            using (Stream stream = assembly.GetManifestResourceStream("Cysafen.Knight.Core.Config.SourceData.xml"))
             {
                 tmp.Load(stream);
             }
@@ -34,7 +34,7 @@ namespace Cysafen.Knight.Core.SoftInstall
         }
 
         #endregion
-        #region Proterties
+        #region Properties
         #endregion
 
         #region Methods

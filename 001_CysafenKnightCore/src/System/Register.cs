@@ -23,7 +23,7 @@ namespace Cysafen.Knight.Core.System
         /// <summary>
         /// 取得服务的程序路径(不含参数)
         /// </summary>
-        public string GetExecPath2(string serviceName)
+        public string GetExecPath(string serviceName)
         {
             string path = string.Empty;
             RegistryKey key = _root.OpenSubKey(string.Format(@"SYSTEM\CurrentControlSet\Services\{0}", serviceName));

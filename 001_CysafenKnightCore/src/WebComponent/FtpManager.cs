@@ -111,7 +111,7 @@ namespace Cysafen.Knight.Core.WebComponent
             if (SystemService.ExistService(ServiceName))
             {
                 Register reg = new Cysafen.Knight.Core.System.Register(RegisterType.LocalMachine);
-                path = reg.GetExecPath2(ServiceName);
+                path = reg.GetExecPath(ServiceName);
             }
             if (string.IsNullOrEmpty(path))
             {

@@ -73,7 +73,7 @@ namespace Cysafen.Knight.Core.WebComponent
         /// </summary>
         protected string GetExeDir()
         {
-            string exe = new Register(RegisterType.LocalMachine).GetExecPath2(ServiceName);
+            string exe = new Register(RegisterType.LocalMachine).GetExecPath(ServiceName);
             return string.IsNullOrEmpty(exe) ? string.Empty : exe.Substring(0, exe.LastIndexOf('\\'));
         }
 
