@@ -43,10 +43,10 @@ namespace Cysafen.Knight.Core.Database
             KnightConfig.TimingBackupInfo _backUpInfo = (KnightConfig.TimingBackupInfo)backUpInfo;
             switch (_backUpInfo.DbType)
             {
-                case 0:
+                case (int)DatabaseType.MySQL:
                     DataBaseController.GetInstance(DatabaseType.MySQL).DataBaseBak(_backUpInfo.DBName, _backUpInfo.Command + "MYSQL_" + _backUpInfo.DBName + "_" + DateTime.Now.ToString("yyyy-MM-dd_HHmmss") + ".bak", true);
                     break;
-                case 1:
+                case (int)DatabaseType.MsSQL:
                     DataBaseController.GetInstance(DatabaseType.MsSQL).DataBaseBak(_backUpInfo.DBName,_backUpInfo.Command + "MSSQL_" + _backUpInfo.DBName + "_" + DateTime.Now.ToString("yyyy-MM-dd_HHmmss") + ".bak", true);
                     break;
                 default:
@@ -56,7 +56,6 @@ namespace Cysafen.Knight.Core.Database
 
         public void BackupTime(string startTime, string backupTime)
         {
-            KnightConfig.TimingBackupInfo backInfo = new KnightConfig.TimingBackupInfo();
             KnightConfig.KnightConfig kc = new KnightConfig.KnightConfig();
             IList<KnightConfig.TimingBackupInfo> list = kc.GetBackUpList();
             DateTime nowDate = DateTime.Now; // 现在的日期
@@ -152,7 +151,7 @@ namespace Cysafen.Knight.Core.Database
                         default:
                             break;
                     }
-                    if (startTime.ToString() == "0")
+                    if (startTime == "0")
                     {
                         kc.UpdateIsBakup();
                     }

@@ -28,7 +28,7 @@ namespace Cysafen.Knight.Core.Files
             bool retValue = false;
             try
             {
-                myzip.Compress(FileToZip.ToString(), ZipedFile.ToString());
+                myzip.Compress(FileToZip, ZipedFile);
                 if (Database.SqlHelper.executeAccessSqlReValue("select count(id) from filebackuplog where thepath='" + EscapeSql(ZipedFile) + "'") == "0")
                 {
                     Database.SqlHelper.executeAccessSql(sql);
@@ -43,10 +43,8 @@ namespace Cysafen.Knight.Core.Files
         }
         private static string getTheFileName(string filedictory)
         {
-            string returnstr = "";
             int poi = filedictory.LastIndexOf("\\") + 1;
-            returnstr = filedictory.Substring(poi, filedictory.Length - poi);
-            return returnstr;
+            return filedictory.Substring(poi, filedictory.Length - poi);
         }
 
         private static string EscapeSql(string value)

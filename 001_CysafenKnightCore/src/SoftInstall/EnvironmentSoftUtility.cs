@@ -41,36 +41,31 @@ namespace Cysafen.Knight.Core.SoftInstall
 
         public bool NodeExist(string Name)
         {
-            bool retValue = !(this.GetNode(Name) == null);
-            return retValue;
+            return this.GetNode(Name) != null;
         }
 
         public string ProductUrl(string Name)
         {
             XmlNode targetNode = GetNode(Name);
-            string uri = GetChildNodeInnertext(targetNode, "Soft.Uri");
-            return uri;
+            return GetChildNodeInnertext(targetNode, "Soft.Uri");
         }
 
         public string ProductVersion(string Name)
         {
             XmlNode targetNode = GetNode(Name);
-            string version = GetChildNodeInnertext(targetNode, "Soft.Version");
-            return version;
+            return GetChildNodeInnertext(targetNode, "Soft.Version");
         }
 
         public string ProductType(string Name)
         {
             XmlNode targetNode = GetNode(Name);
-            string type = GetChildNodeInnertext(targetNode, "InstallType");
-            return type;
+            return GetChildNodeInnertext(targetNode, "InstallType");
         }
 
         public string ProductProperties(string Name)
         {
             XmlNode targetNode = GetNode(Name);
-            string properties = GetChildNodeInnertext(targetNode, "InstallArguments");
-            return properties;
+            return GetChildNodeInnertext(targetNode, "InstallArguments");
         }
 
         private string GetChildNodeInnertext(XmlNode node, string nodeName)
@@ -87,8 +82,7 @@ namespace Cysafen.Knight.Core.SoftInstall
 
         private XmlNode GetNode(string Name)
         {
-            XmlNode result = Node("Item", "ID", Name);
-            return result;
+            return Node("Item", "ID", Name);
         }
         #endregion
     }

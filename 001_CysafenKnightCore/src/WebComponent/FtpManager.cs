@@ -36,8 +36,7 @@ namespace Cysafen.Knight.Core.WebComponent
 
         public bool Exist()
         {
-            bool ret = false;
-            ret = SystemService.ExistService(ServiceName);
+            bool ret = SystemService.ExistService(ServiceName);
             if (!ret)
                 ret = SystemProcess.ExistProcess(ProcessName);
             if (ret)
@@ -59,7 +58,7 @@ namespace Cysafen.Knight.Core.WebComponent
             string safeDir = (servuDir ?? string.Empty).Replace("\"", string.Empty);
             string cmd = string.Format("sc create {0} binpath= \"{1}\" displayname= \"{2}\" start= auto type= own obj= \"NT AUTHORITY\\NetworkService\" password= \"\"", ServiceName, string.Format("{0}\\ServUDaemon.exe", safeDir), "Serv-U FTP服务");
             Cysafen.Knight.Core.System.Command.RunCommand(cmd);
-            cmd = "sc start Serv-U";
+            cmd = "sc start " + ServiceName;
             Cysafen.Knight.Core.System.Command.RunCommand(cmd);
             return true;
         }
