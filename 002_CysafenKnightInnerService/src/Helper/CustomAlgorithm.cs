@@ -18,11 +18,10 @@ namespace Cysafen.Knight.InnerService.Helper
         {
             if (!string.IsNullOrEmpty(text))
             {
-                string afterInsertText = text;               
-                string afterRemoveText = afterInsertText;
+                string afterInsertText = text;
 
                 string guidStr = Guid.NewGuid().ToString();
-                for (int i = 0; i < afterRemoveText.Length; i++)
+                for (int i = 0; i < text.Length; i++)
                 {
                     if (i % 10 == 0)
                     {
@@ -49,16 +48,14 @@ namespace Cysafen.Knight.InnerService.Helper
         {
             if (!string.IsNullOrEmpty(cipherText))
             {
-                string afterMoveText = string.Empty;               
-                string afterRerootText = cipherText;            
+                string afterRerootText = cipherText;
 
                 for (int i = 0; i < (cipherText.Length + 10) / 11; i++)
                 {
                     afterRerootText = afterRerootText.Remove(i * 10 - i, 1);
                 }
 
-                afterMoveText = afterRerootText;
-                return afterMoveText;
+                return afterRerootText;
             }
             else
             {
