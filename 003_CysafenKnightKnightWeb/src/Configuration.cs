@@ -85,7 +85,7 @@ namespace Cysafen.Knight.KnightWeb
         /// 获取允许连接的MAC
         /// </summary>
         /// <returns></returns>
-        public static string GetMAC()
+        public static string GetLimitMAC()
         {
             object obj = GetValue("LimitMAC");
             if (obj != null)

@@ -25,7 +25,7 @@ namespace Cysafen.Knight.KnightWeb
                 switch (act)
                 {
                     case "RebootOS":
-                        this.SystmeReboot();
+                        this.SystemReboot();
                         break;
                     case "exit":
                         this.SecurityExit();
@@ -35,7 +35,7 @@ namespace Cysafen.Knight.KnightWeb
         }
 
 
-        private void SystmeReboot()
+        private void SystemReboot()
         {
             InnerSvrCls.Instance.SystemReboot();
             Response.Write("sucess");
@@ -45,9 +45,9 @@ namespace Cysafen.Knight.KnightWeb
         private void SecurityExit()
         {
             //记录日志
-            ILog loging = LogManager.GetLogger(typeof(Cysafen.Knight.KnightWeb.Index));
+            ILog logger = LogManager.GetLogger(typeof(Cysafen.Knight.KnightWeb.Index));
             log4net.Config.XmlConfigurator.Configure();
-            loging.Info(string.Format("[{0}]-->退出系统", Session["UserName"].ToString()));
+            logger.Info(string.Format("[{0}]-->退出系统", Session["UserName"].ToString()));
             LogManager.GetLogger(typeof(Cysafen.Knight.KnightWeb.Index)).Logger.Repository.Shutdown();
 
             //清除Session

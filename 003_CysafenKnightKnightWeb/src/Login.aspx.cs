@@ -14,7 +14,7 @@ namespace Cysafen.Knight.KnightWeb
         public string _IsMAC = string.Empty;
         protected void Page_Load(object sender, EventArgs e)
         {
-            _IsMAC = Configuration.GetMAC();
+            _IsMAC = Configuration.GetLimitMAC();
             _IsMAC = (!string.IsNullOrEmpty(_IsMAC)).ToString();
             ILog logger = LogManager.GetLogger(typeof(Login));
             log4net.Config.XmlConfigurator.Configure();

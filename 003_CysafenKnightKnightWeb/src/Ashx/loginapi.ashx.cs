@@ -38,7 +38,7 @@ namespace Cysafen.Knight.KnightWeb.Ashx
                     string authMac = null;
                     try
                     {
-                        authMac = Configuration.GetMAC();
+                        authMac = Configuration.GetLimitMAC();
                         if (!string.IsNullOrEmpty(authMac))
                         {
                             if (!authMac.Equals(mac))

@@ -54,11 +54,11 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
         protected void btnBackup_Click(object sender, EventArgs e)
         {
             string path = this.txtPath.Text;
-            string databse = this.ddlDatabase.SelectedValue;
+            string database = this.ddlDatabase.SelectedValue;
             bool zip = false; //压缩标识
             string info = string.Empty;
 
-            if (string.IsNullOrEmpty(databse))
+            if (string.IsNullOrEmpty(database))
             {
                 info += "请选择数据库;";
             }
@@ -73,13 +73,13 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
                 return;
             }
 
-            if (InnerSvrCls.Instance.DataBaseBak(DatabaseType.MySQL, databse, path, zip))
+            if (InnerSvrCls.Instance.DataBaseBak(DatabaseType.MySQL, database, path, zip))
             {
                 ShowMsg("备份成功", System.Drawing.Color.Green);
                 //记录日志
-                ILog loging = LogManager.GetLogger(typeof(Cysafen.Knight.KnightWeb.DatabaseManager.MysqlBackup));
+                ILog logger = LogManager.GetLogger(typeof(Cysafen.Knight.KnightWeb.DatabaseManager.MysqlBackup));
                 log4net.Config.XmlConfigurator.Configure();
-                loging.Info(string.Format("[{0}] -- 备份MySql数据库{1} 成功", Session["UserName"].ToString(), databse));
+                logger.Info(string.Format("[{0}] -- 备份MySql数据库{1} 成功", Session["UserName"].ToString(), database));
                 LogManager.GetLogger(typeof(Cysafen.Knight.KnightWeb.DatabaseManager.MysqlBackup)).Logger.Repository.Shutdown();
 
             }
@@ -87,9 +87,9 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
             {
                 ShowMsg("备份失败", System.Drawing.Color.Red);
                 //记录日志
-                ILog loging = LogManager.GetLogger(typeof(Cysafen.Knight.KnightWeb.DatabaseManager.MysqlBackup));
+                ILog logger = LogManager.GetLogger(typeof(Cysafen.Knight.KnightWeb.DatabaseManager.MysqlBackup));
                 log4net.Config.XmlConfigurator.Configure();
-                loging.Info(string.Format("[{0}] -- 备份MySql数据库{1} 失败", Session["UserName"].ToString(), databse));
+                logger.Info(string.Format("[{0}] -- 备份MySql数据库{1} 失败", Session["UserName"].ToString(), database));
                 LogManager.GetLogger(typeof(Cysafen.Knight.KnightWeb.DatabaseManager.MysqlBackup)).Logger.Repository.Shutdown();
             }
         }

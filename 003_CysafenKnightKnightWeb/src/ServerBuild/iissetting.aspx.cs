@@ -66,18 +66,18 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             string defDoc = InnerSvrCls.Instance.DefDocument(KnightServer.WebSvrType.IIS);
             if (!string.IsNullOrEmpty(defDoc))
             {
-                string[] deDocs = defDoc.Split(' ');
+                string[] defDocs = defDoc.Split(' ');
                 lbxDefDoc.Items.Clear();
-                for (int i = 0; i < deDocs.Length; i++)
+                for (int i = 0; i < defDocs.Length; i++)
                 {
-                    lbxDefDoc.Items.Add(deDocs[i]);
+                    lbxDefDoc.Items.Add(defDocs[i]);
                 }
             }
-            string[] getASp = InnerSvrCls.Instance.DotNetVer();
+            string[] dotNetVersions = InnerSvrCls.Instance.DotNetVer();
             droASP.Items.Clear();
-            for (int i = 0; i < getASp.Length; i++)
+            for (int i = 0; i < dotNetVersions.Length; i++)
             {
-                droASP.Items.Add(getASp[i]);
+                droASP.Items.Add(dotNetVersions[i]);
             }
             litIIS.Text = "<li>IIS " + InnerSvrCls.Instance.WebSvrVer(KnightServer.WebSvrType.IIS) + "</li>";
             if (litMysql.Visible)
