@@ -13,8 +13,7 @@ namespace Cysafen.Knight.KnightWeb.Ashx
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
-            string ddd = InnerSvrCls.Instance.GetDiskUsedChart();
-            context.Response.Write(ddd);
+            context.Response.Write(InnerSvrCls.Instance.GetDiskUsedChart());
         }
 
         public bool IsReusable

@@ -66,10 +66,10 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
             Substring += "<ul>";
             if (e.CommandArgument.ToString() == "lbldbName")
             {
-                ArrayList dbsname = ((Cysafen.Knight.InnerService.DbService)webDB).GetDbUser(e.CommandName);
-                foreach (string db in dbsname)
+                ArrayList users = webDB.GetDbUser(e.CommandName);
+                foreach (string user in users)
                 {
-                    Substring += "<li>" + db + "</li>";
+                    Substring += "<li>" + user + "</li>";
                 }
             }
             Substring += "</ul>";

@@ -149,7 +149,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
                 Literal1.Text = "端口被占用，请切换端口。";
                 return;
             }
-            if (InnerSvrCls.Instance.DefDocumentEdt(WebSvrType.Apache, hiddenDefDoc.Value) && InnerSvrCls.Instance.WebSvrPortEdt(WebSvrType.Apache, Convert.ToInt32(txtPort.Text)))
+            if (InnerSvrCls.Instance.DefDocumentEdt(WebSvrType.Apache, hiddenDefDoc.Value) && InnerSvrCls.Instance.WebSvrPortEdt(WebSvrType.Apache, port))
             {
                 SetControl();
                 DisPlay();

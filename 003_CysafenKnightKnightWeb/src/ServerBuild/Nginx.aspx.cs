@@ -96,12 +96,11 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             string defdoc = InnerSvrCls.Instance.DefDocument(Cysafen.Knight.KnightWeb.KnightServer.WebSvrType.Nginx);
             if (!string.IsNullOrEmpty(defdoc))
             {
-                string defdoclist = defdoc;
-                string[] defdoclist2 = defdoclist.Split(' ');
+                string[] defdoclist = defdoc.Split(' ');
                 lbxDefDoc.Items.Clear();
-                for (int i = 0; i < defdoclist2.Length; i++)
+                for (int i = 0; i < defdoclist.Length; i++)
                 {
-                    lbxDefDoc.Items.Add(defdoclist2[i]);
+                    lbxDefDoc.Items.Add(defdoclist[i]);
                 }
             }
             txtPort.Text = InnerSvrCls.Instance.WebSvrPort(Cysafen.Knight.KnightWeb.KnightServer.WebSvrType.Nginx).ToString();
@@ -173,7 +172,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
                 return;
             }
             if (InnerSvrCls.Instance.DefDocumentEdt(KnightServer.WebSvrType.Nginx, hiddenDefDoc.Value) &&
-                InnerSvrCls.Instance.WebSvrPortEdt(KnightServer.WebSvrType.Nginx, Convert.ToInt32(txtPort.Text)))
+                InnerSvrCls.Instance.WebSvrPortEdt(KnightServer.WebSvrType.Nginx, port))
             {
                 SetControl();
                 DisPlay();

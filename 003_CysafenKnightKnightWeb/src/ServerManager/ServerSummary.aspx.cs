@@ -59,7 +59,6 @@ namespace Cysafen.Knight.KnightWeb.ServerManager
             licpuType.Text = info.CpuType;
             lihardDiskTotal.Text = info.HardDiskTotal.ToString();
             lihardDiskType.Text = info.HardDiskType;
-            lihardDiskTotal.Text = info.HardDiskTotal.ToString();
             limemoryTotal.Text = info.MemoryTotal.ToString();
             livirtualMemoryTotal.Text = info.VirtualMemoryTotal.ToString();
             lirunTime.Text = info.RunTime.ToString();

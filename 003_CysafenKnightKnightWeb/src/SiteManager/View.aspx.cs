@@ -112,7 +112,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
         /// </summary>
         private void SetControl(string opertype)
         {
-            bool isedt = opertype == "view" ? false : true;
+            bool isedt = opertype != "view";
             txtSiteName.Enabled = isedt;
             txtSitePath.Enabled = isedt;
             txtLogPath.Enabled = isedt;
