@@ -40,79 +40,79 @@ namespace Cysafen.Knight.Core
 
             if (cycsort == "day")
             {
-                XmlElement cs1 = xdoc.CreateElement("cycsort");
-                cs1.InnerText = cycsort;
-                frequency.AppendChild(cs1);
+                XmlElement cycsortNode = xdoc.CreateElement("cycsort");
+                cycsortNode.InnerText = cycsort;
+                frequency.AppendChild(cycsortNode);
                 XmlElement day = xdoc.CreateElement("day");
                 frequency.AppendChild(day);
-                XmlElement clt1 = xdoc.CreateElement("cycle");
-                clt1.InnerText = cycle;
-                day.AppendChild(clt1);
+                XmlElement cycleNode = xdoc.CreateElement("cycle");
+                cycleNode.InnerText = cycle;
+                day.AppendChild(cycleNode);
             }
             if (cycsort == "week")
             {
-                XmlElement cs2 = xdoc.CreateElement("cycsort");
-                cs2.InnerText = cycsort;
-                frequency.AppendChild(cs2);
+                XmlElement cycsortNode = xdoc.CreateElement("cycsort");
+                cycsortNode.InnerText = cycsort;
+                frequency.AppendChild(cycsortNode);
                 XmlElement week = xdoc.CreateElement("week");
                 frequency.AppendChild(week);
-                XmlElement clt2 = xdoc.CreateElement("cycle");
-                clt2.InnerText = cycle;
-                week.AppendChild(clt2);
-                XmlElement det2 = xdoc.CreateElement("detail");
-                det2.InnerText = detail;
-                week.AppendChild(det2);
+                XmlElement cycleNode = xdoc.CreateElement("cycle");
+                cycleNode.InnerText = cycle;
+                week.AppendChild(cycleNode);
+                XmlElement detailNode = xdoc.CreateElement("detail");
+                detailNode.InnerText = detail;
+                week.AppendChild(detailNode);
             }
             if (cycsort == "month")
             {
-                XmlElement cs3 = xdoc.CreateElement("cycsort");
-                cs3.InnerText = cycsort;
-                frequency.AppendChild(cs3);
+                XmlElement cycsortNode = xdoc.CreateElement("cycsort");
+                cycsortNode.InnerText = cycsort;
+                frequency.AppendChild(cycsortNode);
                 XmlElement month = xdoc.CreateElement("month");
                 frequency.AppendChild(month);
-                XmlElement clt3 = xdoc.CreateElement("listmonth");
-                clt3.InnerText = cycle;
-                month.AppendChild(clt3);
-                XmlElement det3 = xdoc.CreateElement("detail");
-                det3.InnerText = detail;
-                month.AppendChild(det3);
+                XmlElement listmonthNode = xdoc.CreateElement("listmonth");
+                listmonthNode.InnerText = cycle;
+                month.AppendChild(listmonthNode);
+                XmlElement detailNode = xdoc.CreateElement("detail");
+                detailNode.InnerText = detail;
+                month.AppendChild(detailNode);
             }
 
-            XmlElement daytime1 = xdoc.CreateElement("daytime");//时间
-            xelenew.AppendChild(daytime1);
+            XmlElement daytimeNode = xdoc.CreateElement("daytime");//时间
+            xelenew.AppendChild(daytimeNode);
             if (daysort != null)
             {
-                XmlElement cs4 = xdoc.CreateElement("cycsort");
-                cs4.InnerText = daysort;
-                daytime1.AppendChild(cs4);
+                XmlElement cycsortNode = xdoc.CreateElement("cycsort");
+                cycsortNode.InnerText = daysort;
+                daytimeNode.AppendChild(cycsortNode);
             }
             if (daytime != null)
             {
-                XmlElement det4 = xdoc.CreateElement("detail");
-                det4.InnerText = daytime;
-                daytime1.AppendChild(det4);
+                XmlElement detailNode = xdoc.CreateElement("detail");
+                detailNode.InnerText = daytime;
+                daytimeNode.AppendChild(detailNode);
             }
             if (starttime != null)
             {
-                XmlElement clt4 = xdoc.CreateElement("starttime");
-                clt4.InnerText = starttime;
-                daytime1.AppendChild(clt4);
+                XmlElement starttimeNode = xdoc.CreateElement("starttime");
+                starttimeNode.InnerText = starttime;
+                daytimeNode.AppendChild(starttimeNode);
             }
             if (endtime != null)
             {
-                XmlElement clt5 = xdoc.CreateElement("endtime");
-                clt5.InnerText = endtime;
-                daytime1.AppendChild(clt5);
+                XmlElement endtimeNode = xdoc.CreateElement("endtime");
+                endtimeNode.InnerText = endtime;
+                daytimeNode.AppendChild(endtimeNode);
             }
 
-            XmlElement start1 = xdoc.CreateElement("start");
-            start1.InnerText = start;
-            xelenew.AppendChild(start1);
+            XmlElement startNode = xdoc.CreateElement("start");
+            startNode.InnerText = start;
+            xelenew.AppendChild(startNode);
             if (end != null)
             {
-                XmlElement end1 = xdoc.CreateElement("end");
-                end1.InnerText = end;
-                xelenew.AppendChild(end1);
+                XmlElement endNode = xdoc.CreateElement("end");
+                endNode.InnerText = end;
+                xelenew.AppendChild(endNode);
             }
 
             XmlElement runfunc = xdoc.CreateElement("runfunc");//执行内容
@@ -131,13 +131,13 @@ namespace Cysafen.Knight.Core
             XmlDocument xdoc = new XmlDocument();
             xdoc.Load(filepath);
             XmlNode root = xdoc.DocumentElement;
-            XmlElement xe1;
+            XmlElement element;
             foreach (XmlNode xn in root.ChildNodes.Cast<XmlNode>().ToList())
             {
-                xe1 = (XmlElement)xn;
-                if (xe1.GetAttribute("ISBN") == ElementName)
+                element = (XmlElement)xn;
+                if (element.GetAttribute("ISBN") == ElementName)
                 {
-                    xe1.RemoveAttribute("ISBN");
+                    element.RemoveAttribute("ISBN");
                     root.RemoveChild(xn);
                 }
             }
@@ -155,9 +155,9 @@ namespace Cysafen.Knight.Core
                 XmlElement xel = (XmlElement)node; //将子节点类型转换为xmlelement类型   
                 XmlNodeList list = xel.ChildNodes;
 
-                foreach (XmlNode node1 in list)
+                foreach (XmlNode childNode in list)
                 {
-                    Console.Write(node1.InnerText);
+                    Console.Write(childNode.InnerText);
                 }
             }
 
@@ -169,13 +169,13 @@ namespace Cysafen.Knight.Core
             XmlDocument xdoc = new XmlDocument();
             xdoc.Load(filepath);
             XmlNode root = xdoc.DocumentElement;
-            XmlElement xe1;
+            XmlElement element;
             foreach (XmlNode xn in root.ChildNodes.Cast<XmlNode>().ToList())
             {
-                xe1 = (XmlElement)xn;
-                if (xe1.GetAttribute("genre") == ElementName)
+                element = (XmlElement)xn;
+                if (element.GetAttribute("genre") == ElementName)
                 {
-                    xe1.RemoveAttribute("genre");
+                    element.RemoveAttribute("genre");
                     root.RemoveChild(xn);
                 }
             }
