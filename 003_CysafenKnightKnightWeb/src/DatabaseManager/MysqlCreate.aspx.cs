@@ -63,11 +63,11 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
 
         protected void btnCreate_Click(object sender, EventArgs e)
         {
-            string txtdbname = txtDBName.Text;
+            string dbname = txtDBName.Text;
             int DBSize;
             int DBLogSize;
             string path = txtPath.Text;
-            if (int.TryParse(txtDBSize.Text, out DBSize) && int.TryParse(txtDBLogSize.Text, out DBLogSize) && InnerSvrCls.Instance.DataBaseCrt(DatabaseType.MySQL, txtdbname, DBSize, path, DBLogSize))
+            if (int.TryParse(txtDBSize.Text, out DBSize) && int.TryParse(txtDBLogSize.Text, out DBLogSize) && InnerSvrCls.Instance.DataBaseCrt(DatabaseType.MySQL, dbname, DBSize, path, DBLogSize))
             {
                 lblCreateMsg.ForeColor = System.Drawing.Color.Green;
                 lblCreateMsg.Text = "创建数据库成功";
@@ -76,7 +76,7 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
                 txtDBLogSize.Text = "3";
                 ILog logger = LogManager.GetLogger(typeof(MysqlCreate));
                 log4net.Config.XmlConfigurator.Configure();
-                logger.Info(string.Format("[{0}] -- 创建MySql 数据库 {1} 成功", Session["UserName"].ToString(), txtdbname));
+                logger.Info(string.Format("[{0}] -- 创建MySql 数据库 {1} 成功", Session["UserName"].ToString(), dbname));
                 logger.Logger.Repository.Shutdown();
             }
             else
@@ -85,7 +85,7 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
                 lblCreateMsg.Text = "创建失败";
                 ILog logger = LogManager.GetLogger(typeof(MysqlCreate));
                 log4net.Config.XmlConfigurator.Configure();
-                logger.Info(string.Format("[{0}] -- 创建MySql 数据库 {1} 失败", Session["UserName"].ToString(), txtdbname));
+                logger.Info(string.Format("[{0}] -- 创建MySql 数据库 {1} 失败", Session["UserName"].ToString(), dbname));
                 logger.Logger.Repository.Shutdown();
             }
         }
